@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum EN_BGM_KIND {
+  BGM_MAIN = 0,
+  BGM_BATTLE,
+  BGM_BOSS
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public enum EN_GAME_STATUS {
+  INIT = 0,
+  BEFORE_RUN,
+  GROUND_OK,
+  RUN_START,
+  RUN,
+  RUN_END,
+  STAGE_CHANGE_INIT,
+  STAGE_CHANGE,
+  PAUSE,
+  GAMEOVER,
+  GAME_END
+}

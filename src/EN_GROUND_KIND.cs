@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public enum EN_GROUND_KIND {
+  LEFT = 0,
+  RIGHT,
+  CENTER,
+  NAIBU,
+  GROUND_OBJECT,
+  AIR_YUKA_LEFT,
+  AIR_YUKA_RIGHT,
+  AIR_YUKA_CENTER
+}

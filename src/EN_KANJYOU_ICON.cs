@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum EN_KANJYOU_ICON {
+  GOOD = 0,
+  BAD,
+  GIFT,
+  UPGRADE
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public enum EN_POOL_OBJ {
+  COIN_GET_PA = 0,
+  COIN_BRONZE,
+  COIN_SILVER,
+  COIN_GOLD,
+  ITEM_GET,
+  
+  HIT_PA,
+  HIT2_PA,
+  HIT3_PA,
+  TEKI_DIE,
+  BOSS_DIE,
+  HEAL,
+  MIKIRI_PA,
+  RENGEKI_ITEM,
+  HANI_ZANGEKI_ITEM
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum EN_RESULT_TUTORIAL_KIND {
+  TAP_NON = 0,
+  TAP_NEXT,
+  TAP_TUTO_START,
+  TAP_KYOUKABUTTON,
+  TAP_ATKUP,
+  TAP_CLOSE
+  
+}

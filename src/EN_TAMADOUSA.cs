@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+public enum EN_TAMADOUSA {
+  NON = 0,
+  LINE,
+  PLAYER,
+  WAIT
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class WidthScaleScript : MonoBehaviour
+{
+    private void Awake()
+    {
+        float Height = (float)Screen.height / (float)Screen.width;
+
+        Vector3 CanScale = gameObject.transform.localScale;
+        if (Height > 0.56338f)
+        {
+            float offset = Height / 0.56338f + 0.01f;
+            CanScale.x = offset;
+        }
+        else if (Height < 0.56338f)
+        {
+            float offset = 0.56338f / Height + 0.01f;
+            CanScale.x = offset;
+        }
+        gameObject.transform.localScale = CanScale;
+    }
+}
