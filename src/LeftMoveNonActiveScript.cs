@@ -6,11 +6,11 @@ using UnityEngine;
 /// </summary>
 public class LeftMoveNonActiveScript : MonoBehaviour
 {
-    private MoreMountains.InfiniteRunnerEngine.RunGameManagerScript RunGManager;
+    private RunGameManagerScript RunGManager;
 
     void Start()
     {
-        RunGManager = MoreMountains.InfiniteRunnerEngine.RunGameManagerScript.Instance;
+        RunGManager = RunGameManagerScript.Instance;
     }
 
     void Update()

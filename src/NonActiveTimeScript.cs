@@ -9,13 +9,13 @@ public class NonActiveTimeScript : MonoBehaviour
 
     private void OnDisable()
     {
-        if (MoreMountains.InfiniteRunnerEngine.RunGameManagerScript.Instance.GameStatus_GameOver() == false)
+        if (RunGameManagerScript.Instance.GameStatus_GameOver() == false)
         {
             if (this.gameObject.activeSelf == true)
             {
-                if (MoreMountains.InfiniteRunnerEngine.RunGameManagerScript.Instance != null)
+                if (RunGameManagerScript.Instance != null)
                 {
-                    MoreMountains.InfiniteRunnerEngine.RunGameManagerScript.Instance.ReversPoolObj(this.gameObject, false);
+                    RunGameManagerScript.Instance.ReversPoolObj(this.gameObject, false);
                 }
                 else
                 {
@@ -23,7 +23,7 @@ public class NonActiveTimeScript : MonoBehaviour
                 }
             }
         }else{
-            if (MoreMountains.InfiniteRunnerEngine.RunGameManagerScript.Instance.Status == MoreMountains.InfiniteRunnerEngine.EN_GAME_STATUS.GAME_END)
+            if (RunGameManagerScript.Instance.Status == EN_GAME_STATUS.GAME_END)
             {
                 Debug.LogError("ここでエラーが出ていた。RunManagerのコルーチン");
             }

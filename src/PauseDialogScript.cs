@@ -3,12 +3,12 @@ using UnityEngine;
 public class PauseDialogScript : MonoBehaviour
 {
 
-    private MoreMountains.InfiniteRunnerEngine.RunGameManagerScript RunManagerSc;
+    private RunGameManagerScript RunManagerSc;
 
     // Start is called before the first frame update
     void Start()
     {
-        RunManagerSc = GameObject.Find("RunGameManager").GetComponent<MoreMountains.InfiniteRunnerEngine.RunGameManagerScript>();
+        RunManagerSc = GameObject.Find("RunGameManager").GetComponent<RunGameManagerScript>();
     }
 
     public void TapEvent()

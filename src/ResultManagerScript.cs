@@ -6,15 +6,6 @@ using TMPro;
 using UnityEngine.Analytics;
 using UnityEngine.SceneManagement;
 
-/// <summary> 感情アイコンの種類を表す列挙型 </summary>
-public enum EN_KANJYOU_ICON
-{
-    BAD,       //悪い
-    GOOD,      //良い
-    GIFT,      //プレゼント
-    UPGRADE   //パワーアップ
-};
-
 /// <summary>
 /// リザルト画面のクラス
 /// </summary>

@@ -118,7 +118,7 @@ public class ShopManagerScript : MonoBehaviour {
         {
 			Purch.Buy_DelAds_Consumable();
         }
-        else if (kakin_kind == EN_BUY_KIND.POINT_1000)
+        else if (kakin_kind == EN_BUY_KIND.POINT_S)
         {
 			Debug.Log("ポイント課金");
 			Purch.Buy_Point_S_Consumable();

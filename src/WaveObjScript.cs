@@ -554,7 +554,7 @@ public class WaveObjScript : MonoBehaviour
 
         //敵をウェーブ別に生成したタイミングで、
         //そのエリアの中間ステージゲージのデータをセットする
-        StageCtlSc.SetAreaGageKind(stageno, LocalWaveCt);
+        StageCtlSc.SetAreaGageKind(stageno, LocalWaveCt, true);
 
         //敵の初期化
         while (true)

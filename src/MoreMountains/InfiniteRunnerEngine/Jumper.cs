@@ -76,7 +76,7 @@ namespace MoreMountains.InfiniteRunnerEngine
         [HideInInspector]
         public float JumpMaxY;                  //ジャンプ時のＹ座標MAX
 
-        private MoreMountains.InfiniteRunnerEngine.RunGameManagerScript RGManagerSc;
+        private RunGameManagerScript RGManagerSc;
 
         private float StartYPos;                //ドロップ時のＹ位置
         private bool MoveYFlg;                  //移動フラグ

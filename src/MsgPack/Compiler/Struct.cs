@@ -170,6 +170,7 @@ public enum EN_TEKI_STATUS
     BASE_MOVE,              // 通常移動
     BATTLE,                 // 攻撃中
     COUNTER_HIT,            // 一時ヒットステータス
+    WAIT,                   // これ未満が生存
     DIE,                    // 死亡ステータス
     DIE_MOVE,               // 死亡移動
     DESTROY,                // 削除
