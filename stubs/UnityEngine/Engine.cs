@@ -27,7 +27,7 @@ namespace UnityEngine
 
         public static bool BuildingPrefab;
         public static string ActiveScene = "";
-        public static int ExceptionCount;
+        public static string LastError;
         public static event Action<string> SceneActivated;
         public static event Action AfterFixedUpdate, AfterUpdate;
         public static Action<string> Output = Console.WriteLine;
@@ -60,11 +60,14 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (var go in objects.ToList()) go.destroyed = true;
+            foreach (var go in objects.ToList()) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             objects.Clear(); destroyQueue.Clear(); loads.Clear(); resources.Clear(); sceneBuilders.Clear();
-            pendingScene = null; ActiveScene = ""; ExceptionCount = 0; fixedAccum = 0;
+            pendingScene = null; ActiveScene = ""; LastError = null; fixedAccum = 0;
             SceneActivated = null; AfterFixedUpdate = null; AfterUpdate = null;
             Time.Reset();
+            GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
+            TeltebexReward.Reset();
+            Purchasing.StandardPurchasingModule.TestPaid = false;
         }
 
         public static void LoadFirstScene(string name) { Activate(name); }
@@ -223,8 +226,8 @@ namespace UnityEngine
 
         public static void Report(Object where, string what, Exception e)
         {
-            ExceptionCount++;
-            Console.Error.WriteLine($"Exception in {where?.GetType().Name}.{what} ({where?.name}): {e}");
+            LastError = $"Exception in {where?.GetType().Name}.{what} ({where?.name}): {e}";
+            Console.Error.WriteLine(LastError);
         }
 
         /// <summary>Sends a message to every active behaviour, as the engine does for OnApplicationPause.</summary>

@@ -127,5 +127,18 @@ namespace UnityEngine
         }
     }
 
-    public class RectTransform : Transform { }
+    public class RectTransform : Transform
+    {
+        public Vector2 sizeDelta = new Vector2(100, 100);
+
+        // bottom-left, top-left, top-right, bottom-right, around the centre
+        public void GetWorldCorners(Vector3[] corners)
+        {
+            float w = sizeDelta.x / 2, h = sizeDelta.y / 2;
+            corners[0] = TransformPoint(new Vector3(-w, -h, 0));
+            corners[1] = TransformPoint(new Vector3(-w, h, 0));
+            corners[2] = TransformPoint(new Vector3(w, h, 0));
+            corners[3] = TransformPoint(new Vector3(w, -h, 0));
+        }
+    }
 }

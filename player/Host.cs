@@ -1,0 +1,79 @@
+// The player's host: sets the engine stand-in up, starts a scene and carries out the commands.
+using System;
+using System.IO;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace Player
+{
+    public class Host
+    {
+        readonly Action<string> output;
+
+        public Host(string dataDir, RuntimePlatform platform, Action<string> output)
+        {
+            this.output = output;
+            Engine.Reset();
+            Engine.Output = output;
+            Application.persistentDataPath = Path.GetFullPath(dataDir);
+            Directory.CreateDirectory(Application.persistentDataPath);
+            Application.platform = platform;
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            Time.timeScale = 1f;
+            Scenes.Register();
+            Engine.SceneActivated += s => output("scene: " + s);
+        }
+
+        public void Start(string scene = null)
+        {
+            scene ??= "KidouScene";
+            if (scene != "KidouScene") Engine.Batch(Scenes.Persistent);
+            Engine.LoadFirstScene(scene);
+            Engine.SendToAll("OnApplicationPause", false);
+            Engine.Frame();
+        }
+
+        public void Frames(int n) { for (int i = 0; i < n; i++) Engine.Frame(); }
+        public void Wait(float seconds) => Frames((int)Math.Round(seconds * 60));
+
+        public void Do(string line)
+        {
+            var parts = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            string arg = parts.Length > 1 ? parts[1].Trim() : null;
+            switch (parts[0])
+            {
+                case "click": Click(arg); break;
+                case "touch": RunGameManagerScript.Instance.TouchDown(); break;
+                case "release": RunGameManagerScript.Instance.TouchUp(); break;
+                case "back": Input.Press(KeyCode.Escape); break;
+                case "pause": Engine.SendToAll("OnApplicationPause", true); break;
+                case "resume": Engine.SendToAll("OnApplicationPause", false); break;
+                case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
+                case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
+                case "wait": Wait(float.Parse(arg ?? "1", System.Globalization.CultureInfo.InvariantCulture)); return;
+                case "show": Show(); return;
+                default: throw new ArgumentException("unknown command: " + line);
+            }
+            Engine.Frame();
+        }
+
+        /// <summary>Presses the button on the newest active object of that name.</summary>
+        public void Click(string name)
+        {
+            var button = Object.FindObjectsOfType<Button>().Where(b => b.gameObject.name == name)
+                .OrderByDescending(b => b.gameObject.GetInstanceID()).FirstOrDefault();
+            if (button == null) throw new ArgumentException("no active button named " + name);
+            button.Press();
+        }
+
+        public void Show()
+        {
+            output("scene: " + Engine.ActiveScene);
+            foreach (var t in Object.FindObjectsOfType<Text>()) if (t.enabled) output("  " + t.gameObject.name + ": " + t.text);
+            foreach (var t in Object.FindObjectsOfType<TextMeshProUGUI>()) if (t.enabled) output("  " + t.gameObject.name + ": " + t.text);
+        }
+    }
+}

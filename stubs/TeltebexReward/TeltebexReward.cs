@@ -1,0 +1,102 @@
+// Stand-in for the reward SDK (TeltebexReward): one in-memory session holding sign-in, points, unclaimed achievements and the UI flag; screens it would open print a line.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public enum TeltebexRewardStatus { Offline, Online }
+
+public interface IAchievementData
+{
+    string GetName();
+    int GetPoint();
+    bool GetIsCustom();
+}
+
+public static class TeltebexRewardEventListener
+{
+    public static event Action<TeltebexRewardStatus> NotifyStateChanged;
+    public static event Action<IDictionary<string, object>> NotifyUserInfoChanged;
+    public static event Action<IAchievementData> NotifyAchievement;
+    internal static void Reset() { NotifyStateChanged = null; NotifyUserInfoChanged = null; NotifyAchievement = null; }
+    internal static void StateChanged(TeltebexRewardStatus s) => NotifyStateChanged?.Invoke(s);
+    internal static void UserInfoChanged(IDictionary<string, object> info) => NotifyUserInfoChanged?.Invoke(info);
+    internal static void Achievement(IAchievementData a) => NotifyAchievement?.Invoke(a);
+}
+
+public class TeltebexReward
+{
+    const int MissionPoint = 10;
+    static TeltebexReward instance;
+    TeltebexRewardStatus status = TeltebexRewardStatus.Offline;
+    bool signedIn, uiEnabled = true;
+    int point;
+    readonly List<IAchievementData> unclaimed = new List<IAchievementData>();
+
+    sealed class Achievement : IAchievementData
+    {
+        public string name; public int point; public bool custom;
+        public string GetName() => name;
+        public int GetPoint() => point;
+        public bool GetIsCustom() => custom;
+    }
+
+    internal static void Reset() { instance = null; TeltebexRewardEventListener.Reset(); }
+
+    public static TeltebexReward GetInstance()
+    {
+        if (instance == null) instance = new TeltebexReward();
+        instance.UpdateStatus();
+        return instance;
+    }
+
+    void UpdateStatus()
+    {
+        var s = Application.internetReachability == NetworkReachability.NotReachable ? TeltebexRewardStatus.Offline : TeltebexRewardStatus.Online;
+        if (s == status) return;
+        status = s;
+        TeltebexRewardEventListener.StateChanged(s);
+    }
+
+    void UserInfoChanged() =>
+        TeltebexRewardEventListener.UserInfoChanged(new Dictionary<string, object> { { "unclaimedCount", unclaimed.Count }, { "point", point }, { "signin", signedIn } });
+
+    public TeltebexRewardStatus GetStatus() => status;
+    public int GetUnclaimedCount() => unclaimed.Count;
+    public int GetPoint() => point;
+    public bool IsSignin() => signedIn;
+    public bool IsOptedOut() => false;
+    public bool IsUIEnabled() => uiEnabled;
+    public void SetUIEnabled(bool enabled) => uiEnabled = enabled;
+    public string GetVersion() => "1.0.0";
+    public void UpdateMissionList() => UpdateStatus();
+    public void OpenPortal() => Engine.Output("reward: portal opened");
+
+    public void OpenSignin()
+    {
+        Engine.Output("reward: sign-in opened");
+        if (signedIn || status != TeltebexRewardStatus.Online) return;
+        signedIn = true;
+        UserInfoChanged();
+    }
+
+    public void LogAction(string actionCode)
+    {
+        var a = new Achievement { name = actionCode, point = MissionPoint, custom = actionCode.Contains("CUSTOM") };
+        unclaimed.Add(a);
+        if (uiEnabled && !a.custom) Engine.Output("reward: mission achieved: " + a.name);
+        UserInfoChanged();
+        TeltebexRewardEventListener.Achievement(a);
+    }
+
+    public void Claim(IAchievementData achievement)
+    {
+        if (!unclaimed.Remove(achievement)) return;
+        point += achievement.GetPoint();
+        UserInfoChanged();
+    }
+}
+
+public static class ToastUtil
+{
+    public static void Toast(MonoBehaviour caller, string text) => Engine.Output("toast: " + text);
+}
