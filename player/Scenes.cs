@@ -23,7 +23,7 @@ namespace Player
         /// <summary>The objects the boot scene leaves for the whole game (DontDestroyOnLoad).</summary>
         public static void Persistent()
         {
-            Add<GameManagerScript>("GameManager");
+            WebViews(Add<GameManagerScript>("GameManager"));
             Add<PlayerDataManagerScript>("PlayerDataManager");
             var sound = Add<SoundManager>("SoundManager");
             sound.BGM = Clips<EN_BGM_KIND>(60f);
