@@ -486,11 +486,12 @@ namespace UnityEngine
             {
                 object copy = type.IsValueType ? v : typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
                 if (!type.IsValueType) map[v] = copy;
-                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                {
-                    var fv = f.GetValue(copy); var nv = Remap(fv, map, depth + 1);
-                    if (!ReferenceEquals(fv, nv)) f.SetValue(copy, nv);
-                }
+                for (var t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
+                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        var fv = f.GetValue(copy); var nv = Remap(fv, map, depth + 1);
+                        if (!ReferenceEquals(fv, nv)) f.SetValue(copy, nv);
+                    }
                 return copy;
             }
             return v;
