@@ -60,11 +60,14 @@ namespace Player
             Engine.Frame();
         }
 
-        /// <summary>Presses the button on the newest active object of that name.</summary>
+        /// <summary>Presses the button on the newest active object of that name ("NAME N": the N-th oldest).</summary>
         public void Click(string name)
         {
-            var button = Object.FindObjectsOfType<Button>().Where(b => b.gameObject.name == name)
-                .OrderByDescending(b => b.gameObject.GetInstanceID()).FirstOrDefault();
+            var parts = name.Split(' ');
+            int nth = parts.Length > 1 ? int.Parse(parts[1]) : 0;
+            name = parts[0];
+            var found = Object.FindObjectsOfType<Button>().Where(b => b.gameObject.name == name).OrderBy(b => b.gameObject.GetInstanceID()).ToList();
+            var button = nth > 0 ? found.ElementAtOrDefault(nth - 1) : found.LastOrDefault();
             if (button == null) throw new ArgumentException("no active button named " + name);
             button.Press();
         }

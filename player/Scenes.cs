@@ -53,6 +53,7 @@ namespace Player
             Button(canvas.transform, title.MenuButtonOn);
             Button(canvas.transform, title.LineButtonOn);
             Button(canvas.transform, title.SpecialButtonOn);
+            TitleMenus(title);
         }
     }
 }
