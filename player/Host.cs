@@ -72,8 +72,16 @@ namespace Player
         public void Show()
         {
             output("scene: " + Engine.ActiveScene);
-            foreach (var t in Object.FindObjectsOfType<Text>()) if (t.enabled) output("  " + t.gameObject.name + ": " + t.text);
-            foreach (var t in Object.FindObjectsOfType<TextMeshProUGUI>()) if (t.enabled) output("  " + t.gameObject.name + ": " + t.text);
+            foreach (var t in Object.FindObjectsOfType<Text>()) if (t.enabled && Shown(t)) output("  " + t.gameObject.name + ": " + t.text);
+            foreach (var t in Object.FindObjectsOfType<TextMeshProUGUI>()) if (t.enabled && Shown(t)) output("  " + t.gameObject.name + ": " + t.text);
+        }
+
+        /// <summary>A label under a disabled canvas is not drawn.</summary>
+        static bool Shown(Component c)
+        {
+            for (var t = c.transform; t != null; t = t.parent)
+                if (t.GetComponent<Canvas>() is Canvas canvas && !canvas.enabled) return false;
+            return true;
         }
     }
 }

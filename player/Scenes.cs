@@ -15,6 +15,8 @@ namespace Player
         {
             Engine.RegisterScene("KidouScene", Kidou);
             Engine.RegisterScene("TitleScene", Title);
+            Engine.RegisterScene("Main", RewardMain);
+            Engine.RegisterScene("Missions", Missions);
         }
 
         static AudioClip[] Clips<TEnum>(float length) where TEnum : Enum =>
