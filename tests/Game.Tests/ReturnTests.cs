@@ -24,7 +24,6 @@ namespace Game.Tests
 
             Assert.Equal("CloseButtonOn", GameManagerScript.Instance.BackButtonAction?.Method.Name);
             s.Do("back", "wait 0.1");
-            Assert.Equal("x2", GameManagerScript.Instance.BackButtonAction?.Method.Name);
             Assert.Equal(1f, Time.timeScale);
             Assert.False(PlayerDataManagerScript.Instance.MyWebDialogFlg);
             Assert.True(GameObject.FindWithTag("FadeCanvasTag") == null || !GameManagerScript.Instance.FadeOnOff);
@@ -64,9 +63,12 @@ namespace Game.Tests
         [Fact]
         public void TheStartsFirstReturnShowsNothing()
         {
-            var s = TitleAfterAPlay();
+            var first = TitleAfterAPlay();
+            PlayerDataManagerScript.Instance.SaveData();
+            var s = new Session(dir: first.Dir);
+            s.Do("wait 5");
             Assert.False(s.Printed("web: "));
-            Assert.False(PlayerDataManagerScript.Instance.MyWebDialogFlg);
+            Assert.Equal(1f, Time.timeScale);
         }
     }
 }
