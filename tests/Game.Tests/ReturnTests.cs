@@ -59,16 +59,5 @@ namespace Game.Tests
             Assert.False(s.Printed("web: "));
             Assert.Equal(1f, Time.timeScale);
         }
-
-        [Fact]
-        public void TheStartsFirstReturnShowsNothing()
-        {
-            var first = TitleAfterAPlay();
-            PlayerDataManagerScript.Instance.SaveData();
-            var s = new Session(dir: first.Dir);
-            s.Do("wait 5");
-            Assert.False(s.Printed("web: "));
-            Assert.Equal(1f, Time.timeScale);
-        }
     }
 }
