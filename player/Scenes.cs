@@ -13,8 +13,11 @@ namespace Player
     {
         public static void Register()
         {
+            Engine.RegisterScene("ResultScene", () => { });     // placeholder until the result scene's builder is merged (registered after it, it wins)
             Engine.RegisterScene("KidouScene", Kidou);
             Engine.RegisterScene("TitleScene", Title);
+            Engine.RegisterScene("ChangeMainScene", ChangeMain);
+            Engine.RegisterScene("MainScene", MainScene);
         }
 
         static AudioClip[] Clips<TEnum>(float length) where TEnum : Enum =>

@@ -482,11 +482,13 @@ namespace UnityEngine
                 foreach (var x in src) copy.Add(Remap(x, map, depth + 1));
                 return copy;
             }
-            if (type.IsSerializable && !type.IsValueType && !type.Namespace?.StartsWith("System") == true || type.IsValueType && !type.IsPrimitive && type.Namespace != "UnityEngine" && type.IsSerializable)
+            if (type.IsSerializable && !type.IsValueType && type.Namespace?.StartsWith("System") != true || type.IsValueType && !type.IsPrimitive && type.Namespace != "UnityEngine" && type.IsSerializable)
             {
                 object copy = type.IsValueType ? v : typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
                 if (!type.IsValueType) map[v] = copy;
-                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                // base classes' private fields too (a Button's onClick keeps its calls in UnityEvent)
+                for (var bt = type; bt != null && bt != typeof(object) && bt != typeof(ValueType); bt = bt.BaseType)
+                foreach (var f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     var fv = f.GetValue(copy); var nv = Remap(fv, map, depth + 1);
                     if (!ReferenceEquals(fv, nv)) f.SetValue(copy, nv);
