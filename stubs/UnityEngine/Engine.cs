@@ -486,13 +486,12 @@ namespace UnityEngine
             {
                 object copy = type.IsValueType ? v : typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
                 if (!type.IsValueType) map[v] = copy;
-                // base classes' private fields too (a Button's onClick keeps its calls in UnityEvent)
-                for (var bt = type; bt != null && bt != typeof(object) && bt != typeof(ValueType); bt = bt.BaseType)
-                foreach (var f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    var fv = f.GetValue(copy); var nv = Remap(fv, map, depth + 1);
-                    if (!ReferenceEquals(fv, nv)) f.SetValue(copy, nv);
-                }
+                for (var t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
+                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        var fv = f.GetValue(copy); var nv = Remap(fv, map, depth + 1);
+                        if (!ReferenceEquals(fv, nv)) f.SetValue(copy, nv);
+                    }
                 return copy;
             }
             return v;
