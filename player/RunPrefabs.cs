@@ -265,11 +265,18 @@ namespace Player
             var ground = GroundPrefab();
             var tekiBase = TekiBasePrefab(bullet);
             var stageTeki = StageTekiPrefab();
+            var hpBar = Prefab(() =>
+            {
+                var go = Obj("TekiHpBar");
+                Comp<TekiHpSliderScript>(go).HpSlider = Add<Slider>("HpSlider", go.transform);
+                go.GetComponent<TekiHpSliderScript>().HpSlider.value = 1f;
+                return go;
+            });
             for (int n = 1; n <= 32; n++)
-                Engine.RegisterResource("AreaData/Area" + n + "Obj", AreaPrefab(n, ground, tekiBase, stageTeki, bullet));
+                Engine.RegisterResource("AreaData/Area" + n + "Obj", AreaPrefab(n, ground, tekiBase, stageTeki, bullet, hpBar));
         }
 
-        static GameObject AreaPrefab(int areaNo, GameObject ground, GameObject tekiBase, GameObject stageTeki, GameObject bullet) => Prefab(() =>
+        static GameObject AreaPrefab(int areaNo, GameObject ground, GameObject tekiBase, GameObject stageTeki, GameObject bullet, GameObject hpBar) => Prefab(() =>
         {
             var go = Obj("Area" + areaNo + "Obj");
             var stage = Comp<StageControllerScript>(go);
@@ -296,7 +303,7 @@ namespace Player
                     wave.StageNo = (areaNo - 1) * 3 + s;
                     wave.LocalStageCt = s;
                     wave.LocalWaveCt = w;
-                    wave.TekiObj.Add(Teki(waves[w].transform, w == waves.Length - 1));
+                    wave.TekiObj.Add(Teki(waves[w].transform, w == waves.Length - 1, hpBar));
                 }
                 stage.StageDatas[s] = new StageDataClass {
                     StageImageSc = image, WaveObj = waves, GroundBase = new[] { ground },
@@ -305,11 +312,12 @@ namespace Player
             return go;
         });
 
-        /// <summary>A wave's enemy: comes in from the right, settles at the screen's right and shoots.</summary>
-        static GameObject Teki(Transform wave, bool boss)
+        /// <summary>A wave's enemy, with its HP bar: comes in from the right, settles at the screen's right and shoots.</summary>
+        static GameObject Teki(Transform wave, bool boss, GameObject hpBar)
         {
             var go = Obj(boss ? "Boss" : "Teki", wave);
-            go.transform.localPosition = new Vector3(20f, -1f, 2f);     // waits off screen at its Init_Pos
+            go.transform.localPosition = new Vector3(20f, -1f, 2f);     // off screen at its Init_Pos
+            go.SetActive(false);                                        // InitTeki shows it when its wave starts
             var teki = Comp<TekiScript>(go);
             teki.AreaTekiKind = EN_BASETEKI_KIND.BASE0;
             teki.TekiType = boss ? EN_TEKI_TYPE.BOSS : EN_TEKI_TYPE.ZAKO;
@@ -325,6 +333,7 @@ namespace Player
             teki.Start_PosX = EN_TEKI_POS_X.POS_RR;
             teki.Base_PosX = EN_TEKI_POS_X.POS_C;
             teki.Init_PosY = teki.Start_PosY = teki.Base_PosY = EN_TEKI_POS_Y.POS_BB;
+            teki.Set("HpBarFlg", true).Set("PreHpBar", hpBar);
             var move = Comp<MovingObject>(go);     // carries the body away once it is beaten
             move.Speed = 10f;
             move.enabled = false;

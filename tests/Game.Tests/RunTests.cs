@@ -71,7 +71,13 @@ namespace Game.Tests
             Assert.NotNull(GameObject.Find("SecondJump"));
             s.Do("release", "wait 1");
 
-            Play(s, 10);
+            bool barDown = false;
+            for (int i = 0; i < 40; i++)
+            {
+                Play(s, 0.25f);
+                barDown |= Object.FindObjectsOfType<TekiHpSliderScript>().Any(b => b.HpSlider.value < 1f);
+            }
+            Assert.True(barDown);
             Assert.Equal(1, Rgm.StageCtlSc.WaveNo);
             Assert.Equal(EN_TEKI_STATUS.DESTROY, Rgm.StageCtlSc.StageDatas[0].WaveObj[0].GetComponentInChildren<TekiScript>(true).Teki_Status);
             Assert.True(Rgm.NowPoints > 100);
