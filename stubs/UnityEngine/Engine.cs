@@ -482,7 +482,7 @@ namespace UnityEngine
                 foreach (var x in src) copy.Add(Remap(x, map, depth + 1));
                 return copy;
             }
-            if (type.IsSerializable && !type.IsValueType && !type.Namespace?.StartsWith("System") == true || type.IsValueType && !type.IsPrimitive && type.Namespace != "UnityEngine" && type.IsSerializable)
+            if (type.IsSerializable && !type.IsValueType && type.Namespace?.StartsWith("System") != true || type.IsValueType && !type.IsPrimitive && type.Namespace != "UnityEngine" && type.IsSerializable)
             {
                 object copy = type.IsValueType ? v : typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
                 if (!type.IsValueType) map[v] = copy;
