@@ -7,7 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -155,7 +154,7 @@ namespace UnityEngine
         {
             foreach (var b in list)
             {
-                if (b is MonoBehaviour mb) foreach (var c in mb.coroutines) if (!(c.routine is InvokeRoutine)) c.done = true;
+                if (b is MonoBehaviour mb) foreach (var c in mb.coroutines) c.done = true;
                 if (b.enableSent) { b.enableSent = false; Send(b, "OnDisable"); }
             }
         }
@@ -240,7 +239,7 @@ namespace UnityEngine
         internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
             var c = new Coroutine { routine = routine, owner = mb };
-            if (!mb.gameObject.activeInHierarchy && !(routine is InvokeRoutine))
+            if (!mb.gameObject.activeInHierarchy)
             {
                 Report(mb, "StartCoroutine", new InvalidOperationException("Coroutine couldn't be started because the game object is inactive"));
                 c.done = true;
@@ -264,9 +263,8 @@ namespace UnityEngine
             switch (y)
             {
                 case WaitForSeconds w: c.waitUntil = Time.time + w.seconds; c.waitingOn = w; break;
-                case WaitForSecondsRealtime w: c.waitUntil = Time.realtimeSinceStartup + w.seconds; c.waitingOn = w; break;
                 case IEnumerator e: c.waitingOn = StartCoroutine(c.owner, e); break;
-                case Coroutine or AsyncOperation or CustomYieldInstruction: c.waitingOn = y; break;
+                case Coroutine or AsyncOperation: c.waitingOn = y; break;
             }
         }
 
@@ -276,10 +274,8 @@ namespace UnityEngine
             switch (c.waitingOn)
             {
                 case WaitForSeconds _: return Time.time >= c.waitUntil - 1e-5f;
-                case WaitForSecondsRealtime _: return Time.realtimeSinceStartup >= c.waitUntil - 1e-5f;
                 case Coroutine w: return w.done;
                 case AsyncOperation op: return op.isDone;
-                case CustomYieldInstruction y: return !y.keepWaiting;
                 default: return true;
             }
         }
@@ -295,30 +291,13 @@ namespace UnityEngine
                     foreach (var c in mb.coroutines.ToList())
                     {
                         if (c.done) continue;
-                        if (!go.activeInHierarchy && !(c.routine is InvokeRoutine)) { c.done = true; continue; }
+                        if (!go.activeInHierarchy) { c.done = true; continue; }
                         if (Ready(c)) Step(c);
                     }
                     mb.coroutines.RemoveAll(c => c.done);
                 }
             }
         }
-
-        internal sealed class InvokeRoutine : IEnumerator
-        {
-            public string Method; public MonoBehaviour Owner; public float Delay, Repeat; float due = -1;
-            public object Current { get; private set; }
-            public bool MoveNext()
-            {
-                if (due < 0) { due = Time.time + Delay; Current = null; return true; }
-                if (Time.time + 1e-5f < due) return true;
-                Owner.GetType().GetMethod(Method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(Owner, null);
-                if (Repeat < 0) return false;
-                due += Repeat; return true;
-            }
-            public void Reset() { }
-        }
-        internal static IEnumerator InvokeLater(MonoBehaviour mb, string method, float time, float repeat) =>
-            new InvokeRoutine { Method = method, Owner = mb, Delay = time, Repeat = repeat };
 
         // ---- destroy ----
         internal static void Destroy(Object obj, float t)
@@ -511,7 +490,6 @@ namespace UnityEngine
             ActiveScene = scene;
             Batch(builder);
             SceneActivated?.Invoke(scene);
-            SceneManager.RaiseLoaded(scene);
         }
     }
 }

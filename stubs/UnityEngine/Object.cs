@@ -16,7 +16,6 @@ namespace UnityEngine
         internal bool dying;            // Destroy called: no more messages
         internal bool destroyed;
         public virtual string name { get; set; }
-        public HideFlags hideFlags;
 
         public int GetInstanceID() => id;
         internal static bool Alive(Object o) => (object)o != null && !o.destroyed;
@@ -35,7 +34,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target) => Engine.DontDestroyOnLoad(target);
 
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, null, null, false);
@@ -53,8 +51,6 @@ namespace UnityEngine
         internal Object CloneShallow() => (Object)MemberwiseClone();
     }
 
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public class ScriptableObject : Object
     {
@@ -112,16 +108,8 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
 
-        public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var c in components.ToArray())
-                if (c is MonoBehaviour mb) Engine.Send(mb, method, value);
-        }
-        public void SendMessage(string method, SendMessageOptions options) => SendMessage(method, null, options);
-
         public static GameObject Find(string name) => Engine.Find(name);
         public static GameObject FindWithTag(string tag) => Engine.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.CompareTag(tag));
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.AllObjects().Where(g => g.activeInHierarchy && g.CompareTag(tag)).ToArray();
     }
 
@@ -139,7 +127,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) => transform.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
-        public void SendMessage(string method, object value = null) => gameObject.SendMessage(method, value);
     }
 
     public class Behaviour : Component
@@ -177,30 +164,13 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
         public void StopCoroutine(IEnumerator routine) { foreach (var c in coroutines) if (c.routine == routine) c.done = true; }
         public void StopCoroutine(string methodName) { foreach (var c in coroutines) if (c.routine.GetType().Name.Contains("<" + methodName + ">")) c.done = true; }
-        public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; }
-
-        public void Invoke(string methodName, float time) => StartCoroutine(Engine.InvokeLater(this, methodName, time, -1f));
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => StartCoroutine(Engine.InvokeLater(this, methodName, time, repeatRate));
-        public void CancelInvoke() { foreach (var c in coroutines) if (c.routine is Engine.InvokeRoutine) c.done = true; }
-        public void CancelInvoke(string methodName) { foreach (var c in coroutines) if (c.routine is Engine.InvokeRoutine r && r.Method == methodName) c.done = true; }
-        public bool IsInvoking(string methodName) => coroutines.Any(c => !c.done && c.routine is Engine.InvokeRoutine r && r.Method == methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class MultilineAttribute : Attribute { public MultilineAttribute(int lines = 3) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute(int min = 3, int max = 3) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-    [AttributeUsage(AttributeTargets.Method)] public class ContextMenu : Attribute { public ContextMenu(string item) { } }
 }
 
 namespace UnityEngine.Serialization

@@ -16,10 +16,8 @@ namespace UnityEngine
         public static float timeScale { get => scale; set => scale = value; }
         public static float deltaTime => inFixed ? fixedDeltaTime * scale : Engine.FrameTime * scale;
         public static float unscaledDeltaTime => Engine.FrameTime;
-        public static float unscaledTime => unscaled;
         public static float realtimeSinceStartup => unscaled;
         public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
-        public static float fixedTime => scaledTime;
         internal static void BeginFrame() { frameCount++; scaledTime += Engine.FrameTime * scale; unscaled += Engine.FrameTime; }
         internal static void Reset() { scaledTime = unscaled = 0; scale = 1f; frameCount = 0; }
     }
@@ -36,8 +34,6 @@ namespace UnityEngine
         public static string persistentDataPath = Path.Combine(Directory.GetCurrentDirectory(), "save");
         public static int targetFrameRate = -1;
         public static bool isPlaying => true;
-        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
-        public static string version = "1.0";
         public static void OpenURL(string url) => Engine.Output("url: " + url);
         public static void Quit() => Engine.Output("quit: Application.Quit");
     }
@@ -45,13 +41,7 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width = 1920, height = 1080;
-        public static bool fullScreen = true;
-        public static int sleepTimeout;
-        public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-        public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
     }
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13, Mouse0 = 323 }
 
@@ -64,10 +54,8 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => down.Contains(key);
         public static bool GetMouseButtonDown(int button) => mouseDown;
         public static bool GetMouseButton(int button) => mouseDown;
-        public static int touchCount => 0;
         /// <summary>Presses a key (or the mouse) for the next frame only; the player calls this.</summary>
         public static void Press(KeyCode key) { down.Add(key); Engine.AfterUpdate += Release; }
-        public static void Click(Vector3 at) { mousePosition = at; mouseDown = true; Engine.AfterUpdate += Release; }
         static void Release() { down.Clear(); mouseDown = false; Engine.AfterUpdate -= Release; }
     }
 
@@ -85,13 +73,6 @@ namespace UnityEngine
         public static void LogWarning(object message) => Write("warning: ", message);
         public static void LogError(object message) => Write("error: ", message);
         public static void LogError(object message, Object context) => Write("error: ", message);
-        public static void LogFormat(string format, params object[] args) => Write("", string.Format(format, args));
-        public static void LogException(Exception e) => Write("exception: ", e);
-        public static void DrawLine(Vector3 a, Vector3 b, Color color, float duration = 0) { }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawRay(Vector3 a, Vector3 dir, Color color, float duration = 0) { }
-        public static void DrawRay(Vector3 a, Vector3 dir) { }
-        public static void Assert(bool condition) { if (!condition) Write("assert: ", "failed"); }
     }
 
     public static class Resources
@@ -114,37 +95,8 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true, progress = 1f };
     }
 
-    public static class PlayerPrefs
-    {
-        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        public static int GetInt(string key, int def = 0) => values.TryGetValue(key, out var v) ? (int)v : def;
-        public static void SetInt(string key, int value) => values[key] = value;
-        public static string GetString(string key, string def = "") => values.TryGetValue(key, out var v) ? (string)v : def;
-        public static void SetString(string key, string value) => values[key] = value;
-        public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void Save() { }
-    }
-
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        internal float seconds; float until = -1;
-        public WaitForSecondsRealtime(float time) { seconds = time; }
-        public override bool keepWaiting { get { if (until < 0) until = Time.realtimeSinceStartup + seconds; return Time.realtimeSinceStartup < until; } }
-    }
-    public abstract class CustomYieldInstruction : System.Collections.IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction { readonly Func<bool> p; public WaitUntil(Func<bool> predicate) { p = predicate; } public override bool keepWaiting => !p(); }
-    public sealed class WaitWhile : CustomYieldInstruction { readonly Func<bool> p; public WaitWhile(Func<bool> predicate) { p = predicate; } public override bool keepWaiting => p(); }
-
     public class AsyncOperation : YieldInstruction
     {
         internal string scene;
@@ -152,8 +104,6 @@ namespace UnityEngine
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
 
         // Loading takes ten frames; progress stops at 0.9 until activation is allowed.
         internal void Step()
@@ -166,7 +116,6 @@ namespace UnityEngine
                 Engine.RemoveLoad(this);
                 Engine.Activate(scene);
                 progress = 1f; isDone = true;
-                completed?.Invoke(this);
             }
         }
     }
@@ -174,23 +123,10 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-        public bool IsValid() => name != null;
-    }
-    public enum LoadSceneMode { Single, Additive }
-
     public static class SceneManager
     {
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        internal static void RaiseLoaded(string name) => sceneLoaded?.Invoke(new Scene { name = name }, LoadSceneMode.Single);
-        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene };
         public static void LoadScene(string sceneName) => Engine.RequestScene(sceneName);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => Engine.RequestScene(sceneName);
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             var op = new AsyncOperation { scene = sceneName };
             Engine.AddLoad(op);

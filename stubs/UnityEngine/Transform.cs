@@ -77,8 +77,6 @@ namespace UnityEngine
             if (relativeTo == Space.World) position += t;
             else position += rotation * t;
         }
-        public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
         public Transform Find(string n)
         {
@@ -90,11 +88,6 @@ namespace UnityEngine
             }
             return cur;
         }
-        public void SetAsLastSibling() { if (parentRef != null) { parentRef.children.Remove(this); parentRef.children.Add(this); } }
-        public void SetAsFirstSibling() { if (parentRef != null) { parentRef.children.Remove(this); parentRef.children.Insert(0, this); } }
-        public void SetSiblingIndex(int i) { if (parentRef != null) { parentRef.children.Remove(this); parentRef.children.Insert(Math.Min(i, parentRef.children.Count), this); } }
-        public int GetSiblingIndex() => parentRef == null ? 0 : parentRef.children.IndexOf(this);
-        public bool IsChildOf(Transform p) => this == p || (parentRef != null && parentRef.IsChildOf(p));
 
         internal IEnumerable<Transform> SelfAndDescendants()
         {
