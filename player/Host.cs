@@ -60,14 +60,23 @@ namespace Player
             Engine.Frame();
         }
 
-        /// <summary>Presses the button on the newest active object of that name.</summary>
+        /// <summary>Presses the button on the newest active object of that name ("NAME N": the N-th oldest).
+        /// While a dialog on the DialogCanvas shows buttons, its backdrop covers every other button.</summary>
         public void Click(string name)
         {
-            var button = Object.FindObjectsOfType<Button>().Where(b => b.gameObject.name == name)
-                .OrderByDescending(b => b.gameObject.GetInstanceID()).FirstOrDefault();
+            var parts = name.Split(' ');
+            int nth = parts.Length > 1 ? int.Parse(parts[1]) : 0;
+            name = parts[0];
+            var all = Object.FindObjectsOfType<Button>();
+            var onDialog = all.Where(b => OnDialogCanvas(b.transform)).ToArray();
+            var found = (onDialog.Length > 0 ? onDialog : all).Where(b => b.gameObject.name == name).OrderBy(b => b.gameObject.GetInstanceID()).ToList();
+            var button = nth > 0 ? found.ElementAtOrDefault(nth - 1) : found.LastOrDefault();
+            if (button == null && all.Any(b => b.gameObject.name == name)) throw new ArgumentException(name + " is covered by a dialog");
             if (button == null) throw new ArgumentException("no active button named " + name);
             button.Press();
         }
+
+        static bool OnDialogCanvas(Transform t) => t != null && (t.CompareTag("DialogCanvasTag") || OnDialogCanvas(t.parent));
 
         public void Show()
         {

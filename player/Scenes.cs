@@ -15,6 +15,7 @@ namespace Player
         {
             Engine.RegisterScene("KidouScene", Kidou);
             Engine.RegisterScene("TitleScene", Title);
+            Engine.RegisterScene("ResultScene", Result);
         }
 
         static AudioClip[] Clips<TEnum>(float length) where TEnum : Enum =>

@@ -165,7 +165,7 @@ public class StageStartStoryScript : MonoBehaviour
         }
     }
 
-    public bool SetStoryData(int sno, int eno, GameObject oya_obj, bool bflg = true)
+    public bool SetStoryData(int sno, int eno, GameObject oya_obj, bool bflg = false)
     {
         BattleSceneFlg = bflg;
 

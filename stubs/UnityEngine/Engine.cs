@@ -482,15 +482,16 @@ namespace UnityEngine
                 foreach (var x in src) copy.Add(Remap(x, map, depth + 1));
                 return copy;
             }
-            if (type.IsSerializable && !type.IsValueType && !type.Namespace?.StartsWith("System") == true || type.IsValueType && !type.IsPrimitive && type.Namespace != "UnityEngine" && type.IsSerializable)
+            if (type.IsSerializable && !type.IsValueType && type.Namespace?.StartsWith("System") != true || type.IsValueType && !type.IsPrimitive && type.Namespace != "UnityEngine" && type.IsSerializable)
             {
                 object copy = type.IsValueType ? v : typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
                 if (!type.IsValueType) map[v] = copy;
-                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                {
-                    var fv = f.GetValue(copy); var nv = Remap(fv, map, depth + 1);
-                    if (!ReferenceEquals(fv, nv)) f.SetValue(copy, nv);
-                }
+                for (var t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
+                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        var fv = f.GetValue(copy); var nv = Remap(fv, map, depth + 1);
+                        if (!ReferenceEquals(fv, nv)) f.SetValue(copy, nv);
+                    }
                 return copy;
             }
             return v;
