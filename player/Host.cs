@@ -60,31 +60,29 @@ namespace Player
             Engine.Frame();
         }
 
-        /// <summary>Presses the button on the newest active object of that name ("NAME N": the N-th oldest).</summary>
+        /// <summary>Presses the button on the newest active object of that name ("NAME N": the N-th oldest).
+        /// While a dialog on the DialogCanvas shows buttons, its backdrop covers every other button.</summary>
         public void Click(string name)
         {
             var parts = name.Split(' ');
             int nth = parts.Length > 1 ? int.Parse(parts[1]) : 0;
             name = parts[0];
-            var found = Object.FindObjectsOfType<Button>().Where(b => b.gameObject.name == name).OrderBy(b => b.gameObject.GetInstanceID()).ToList();
+            var all = Object.FindObjectsOfType<Button>();
+            var onDialog = all.Where(b => OnDialogCanvas(b.transform)).ToArray();
+            var found = (onDialog.Length > 0 ? onDialog : all).Where(b => b.gameObject.name == name).OrderBy(b => b.gameObject.GetInstanceID()).ToList();
             var button = nth > 0 ? found.ElementAtOrDefault(nth - 1) : found.LastOrDefault();
+            if (button == null && all.Any(b => b.gameObject.name == name)) throw new ArgumentException(name + " is covered by a dialog");
             if (button == null) throw new ArgumentException("no active button named " + name);
             button.Press();
         }
 
+        static bool OnDialogCanvas(Transform t) => t != null && (t.CompareTag("DialogCanvasTag") || OnDialogCanvas(t.parent));
+
         public void Show()
         {
             output("scene: " + Engine.ActiveScene);
-            foreach (var t in Object.FindObjectsOfType<Text>()) if (t.enabled && Shown(t)) output("  " + t.gameObject.name + ": " + t.text);
-            foreach (var t in Object.FindObjectsOfType<TextMeshProUGUI>()) if (t.enabled && Shown(t)) output("  " + t.gameObject.name + ": " + t.text);
-        }
-
-        /// <summary>A label under a disabled canvas is not drawn.</summary>
-        static bool Shown(Component c)
-        {
-            for (var t = c.transform; t != null; t = t.parent)
-                if (t.GetComponent<Canvas>() is Canvas canvas && !canvas.enabled) return false;
-            return true;
+            foreach (var t in Object.FindObjectsOfType<Text>()) if (t.enabled) output("  " + t.gameObject.name + ": " + t.text);
+            foreach (var t in Object.FindObjectsOfType<TextMeshProUGUI>()) if (t.enabled) output("  " + t.gameObject.name + ": " + t.text);
         }
     }
 }
