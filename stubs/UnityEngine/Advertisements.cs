@@ -9,7 +9,7 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static bool isInitialized { get; private set; }
+        public static bool isInitialized { get; internal set; }
         public static void Initialize(string gameId, bool testMode) => isInitialized = true;
         public static bool IsReady(string placementId) => isInitialized && Application.internetReachability != NetworkReachability.NotReachable;
         public static void Show(string placementId) => Show(placementId, null);

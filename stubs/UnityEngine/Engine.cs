@@ -67,6 +67,7 @@ namespace UnityEngine
             GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
             TeltebexReward.Reset();
             Purchasing.StandardPurchasingModule.TestPaid = false;
+            Advertisements.Advertisement.isInitialized = false;
         }
 
         public static void LoadFirstScene(string name) { Activate(name); }

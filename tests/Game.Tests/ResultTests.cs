@@ -49,7 +49,6 @@ namespace Game.Tests
             s.Do("click SkipButtonOn", "wait 0.2");
             Assert.False(Locked);
             Assert.Equal((3, 4), (Reloaded().StageClearNo, Save.StoryClearNo));
-            Engine.RegisterScene("ChangeMainScene", () => { });
             s.Do("click StartButtonOn", "wait 1");
             Assert.Contains("scene: ChangeMainScene", s.Lines);
             Assert.Null(Engine.LastError);

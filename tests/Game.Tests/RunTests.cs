@@ -119,7 +119,7 @@ namespace Game.Tests
             Assert.Equal((long)points, Data.MaxPoint);
             Assert.Equal(1000m + points, Data.Point);
             Assert.Equal(1UL, Data.PlayCt);
-            Assert.Equal(1, Data.TutorialSt);
+            Assert.Equal(2, Data.TutorialSt);       // 1 from the run, then the result's tutorial stories
             Assert.Null(Engine.LastError);
         }
 

@@ -121,7 +121,9 @@ namespace Game.Tests
         [Fact]
         public void TheLineDialogLocksTheTitleAndBackClosesIt()
         {
-            var s = Title().Do("click LineButtonOn", "click MenuButtonOn", "click SpecialButtonOn");
+            var s = Title().Do("click LineButtonOn");
+            Manager.MenuButtonOn();         // under the dialog's backdrop: only ButtonLock stands in the way
+            Manager.SpecialButtonOn();
             Assert.NotNull(Object.FindObjectOfType<LineDialogScript>());
             Assert.Null(Object.FindObjectOfType<SettingDialogScript2>());
             Assert.False(s.Printed("url:"));
