@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
@@ -33,7 +34,7 @@ namespace Game.Tests
             Assert.True(PlayerDataManagerScript.Instance.CustomBannerDialogFlg);
             Assert.Equal(0f, Time.timeScale);
 
-            s.Do("click CloseButtonOn");
+            s.Do("back");
             Assert.Equal(1f, Time.timeScale);
             Assert.False(PlayerDataManagerScript.Instance.CustomBannerDialogFlg);
             s.Do("back");
@@ -58,6 +59,26 @@ namespace Game.Tests
             s.Do("pause", "resume");
             Assert.False(s.Printed("web: "));
             Assert.Equal(1f, Time.timeScale);
+        }
+
+        [Fact]
+        public void OnTheResultScreenBackSkipsTheStoryThenGoesToTheTitle()
+        {
+            var s = new Session("TitleScene");
+            PlayerDataManagerScript.Instance.KonkaiClearStageNo = 3;
+            PlayerDataManagerScript.Instance.GameData.TutorialSt = 2;
+            s.Lines.Clear();
+            SceneManager.LoadScene("ResultScene");
+            s.Do("wait 1");
+            Assert.NotNull(Object.FindObjectOfType<StageStartStoryScript>());
+
+            s.Do("back", "wait 0.5");
+            Assert.Null(Object.FindObjectOfType<StageStartStoryScript>());
+            Assert.DoesNotContain("scene: TitleScene", s.Lines);
+
+            s.Do("back", "wait 2");
+            Assert.Contains("scene: TitleScene", s.Lines);
+            Assert.Null(Engine.LastError);
         }
     }
 }
