@@ -34,12 +34,7 @@ namespace Player
             Button(ui, result.SpecialButtonOn);
             result.PowerUpSc = PowerUpPanel(ui);
             result.ShopSc = ShopPanel(ui, result);
-            result.PreLineDialogObj = Prefab(() =>
-            {
-                var line = Add<LineDialogScript>("LineDialog");
-                Button(line.transform, line.CloseButtonOn);
-                return line.gameObject;
-            });
+            result.PreLineDialogObj = Prefab(LineDialog);
             result.Set("DialogCanvasObj", dialogs)
                 .Set("PreMini1ButtonDialog", Popup("Mini1ButtonDialog", "", "", "OK"))
                 .Set("PreReviewDialogObj", Popup("ReviewDialog", "レビューのお願い",

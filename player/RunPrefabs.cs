@@ -25,13 +25,6 @@ namespace Player
             return go;
         }
 
-        static Button PrefabButton(Transform parent, UnityEngine.Events.UnityAction onClick)
-        {
-            var b = Add<Button>(onClick.Method.Name, parent);
-            b.onClick.AddListener(onClick);     // bound to the component, so clones call their own
-            return b;
-        }
-
         internal static Jumper CharacterPrefab() => Engine.Prefab(() =>
         {
             var go = Obj("PlayerCharacter");
@@ -113,38 +106,7 @@ namespace Player
             var pause = Comp<PauseDialogScript>(go);
             Comp<Image>(go).color = new Color(0f, 0f, 0f, 0.6f);
             Tmp(go.transform, "PauseLabel", "ポーズ中 (タップで再開)");
-            PrefabButton(go.transform, pause.TapEvent);
-            return go;
-        });
-
-        internal static GameObject StoryPrefab() => Prefab(() =>
-        {
-            var go = Obj("StageStartStory");
-            var story = Comp<StageStartStoryScript>(go);
-            var back = Comp<Image>(Obj("BackImage", go.transform));
-            story.Set("BackImage", back);
-            story.BackImageObj = back.gameObject;
-            PrefabButton(go.transform, story.OnTap);
-            story.TextMesh = Tmp(go.transform, "StoryText");
-            story.TouchLabelObj = Obj("TouchLabel", go.transform);
-            Tmp(story.TouchLabelObj.transform, "TouchLabelText", "タッチで次へ");
-            story.SkipObj = Obj("Skip", go.transform);
-            PrefabButton(story.SkipObj.transform, story.SkipButtonOn);
-            story.Set("TutoKyoukaObj", Inactive("TutoKyouka", go.transform))
-                 .Set("TutoPowerUpObj", Inactive("TutoPowerUp", go.transform))
-                 .Set("TutoCloseObj", Inactive("TutoClose", go.transform))
-                 .Set("OyaObj", Obj("TutoImages", go.transform))
-                 .Set("RightUpObj", Obj("RightUp", go.transform))
-                 .Set("PreStoryImageObj", Prefab(() =>
-                 {
-                     var image = Obj("StoryTutoImage");
-                     var sc = Comp<StoryTutoImageScript>(image);
-                     sc.Set("TitleLabel", Tmp(image.transform, "TutoTitle"))
-                       .Set("SetumeiLabel", Tmp(image.transform, "TutoSetumei"))
-                       .Set("ImageView", Comp<Image>(Obj("TutoImage", image.transform)))
-                       .Set("TutoSpAtlas", new SpriteAtlas(Enumerable.Range(0, 5).Select(i => "tuto_" + i).ToArray()));
-                     return image;
-                 }));
+            Button(go.transform, pause.TapEvent);
             return go;
         });
 

@@ -92,7 +92,7 @@ namespace Player
             rgm.AreaGagePlayerObj = marker;
             rgm.PrePoolObj = PoolPrefabs();
             rgm.Set("ScoreLabel", score).Set("DamageObj", damage).Set("FadeSc", fade)
-               .Set("PreStoryObj", StoryPrefab()).Set("PrePauseObj", PausePrefab())
+               .Set("PreStoryObj", Prefab(Story)).Set("PrePauseObj", PausePrefab())
                .Set("DialogCanvasObj", dialogs).Set("MainCamera", camera)
                .Set("HeartObj", baseGround.transform.Find("Heart").gameObject).Set("WarrningSc", warrning);
             Button(canvas.transform, rgm.PauseButtonOn);
