@@ -44,5 +44,46 @@ namespace Game.Tests
             Assert.Equal(0m, PlayerDataManagerScript.Instance.GameData.Point);
             Assert.NotEqual(5, new FileInfo(Path.Combine(dir, "PDATA.bin")).Length);
         }
+
+        [Fact]
+        public void AddPointClampsAtZeroAndRepairsFromItsShadow()
+        {
+            new Session();
+            var data = PlayerDataManagerScript.Instance;
+            data.GameData.Point = 5000;              // tampered: the shadow still says 50
+            data.GameData.ChPoint = 150;
+            data.AddPoint(25);
+            Assert.Equal((75m, 175m), (data.GameData.Point, data.GameData.ChPoint));
+            data.AddPoint(-80);
+            Assert.Equal((0m, 100m), (data.GameData.Point, data.GameData.ChPoint));
+        }
+
+        [Fact]
+        public void ChangeLvDataClampsToTheCapAndRepairsFromItsShadow()
+        {
+            new Session();
+            var data = PlayerDataManagerScript.Instance;
+            data.GameData.LvData[(int)EN_LV_KIND.HP] = 3;
+            data.GameData.ChLvData[(int)EN_LV_KIND.HP] = 101;   // tampered: the shadow says 2
+            data.ChangeLvData(EN_LV_KIND.HP, 5);
+            Assert.Equal((4, 103), (data.GameData.LvData[(int)EN_LV_KIND.HP], data.GameData.ChLvData[(int)EN_LV_KIND.HP]));
+            data.ChangeLvData(EN_LV_KIND.JUMP, -1);
+            Assert.Equal(0, data.GameData.LvData[(int)EN_LV_KIND.JUMP]);
+        }
+
+        [Fact]
+        public void SetPlayerDataTurnsLevelsIntoFigures()
+        {
+            new Session();
+            var data = PlayerDataManagerScript.Instance;
+            int[] lv = { 10, 2, 3, 1, 2, 4, 0 };
+            lv.CopyTo(data.GameData.LvData, 0);
+            var pd = new ST_PlayerData();
+            data.SetPlayerData(ref pd);
+            var row = data.ExPlayerData.param;
+            Assert.Equal((2, 4, 5), (pd.HpNum, pd.JumpCt, pd.LuckLv));
+            Assert.Equal((row[10].AtkNum, row[10].AtkKeisuu, row[2].FirstAtkNum, row[3].RenzokuAtkNum), (pd.Atk, pd.AtkKeisuu, pd.FirstAtk, pd.RenzokuAtk));
+            Assert.True(row[11].AtkNum > row[10].AtkNum && row[4].HpNumPoint == -1 && row[3].HpNumPoint > row[2].HpNumPoint);
+        }
     }
 }
