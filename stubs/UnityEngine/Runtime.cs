@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's static services: Time, Application, Screen, Input, Debug, Resources,
-// SceneManager, PlayerPrefs, the yield instructions and AsyncOperation.
+// SceneManager, WaitForSeconds and AsyncOperation.
 using System;
 using System.Collections.Generic;
 using System.IO;
