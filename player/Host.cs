@@ -46,8 +46,8 @@ namespace Player
             switch (parts[0])
             {
                 case "click": Click(arg); break;
-                case "touch": RunGameManagerScript.Instance.TouchDown(); break;
-                case "release": RunGameManagerScript.Instance.TouchUp(); break;
+                case "touch": Battle().TouchDown(); break;
+                case "release": Battle().TouchUp(); break;
                 case "back": Input.Press(KeyCode.Escape); break;
                 case "pause": Engine.SendToAll("OnApplicationPause", true); break;
                 case "resume": Engine.SendToAll("OnApplicationPause", false); break;
@@ -64,7 +64,7 @@ namespace Player
         /// While a dialog on the DialogCanvas shows buttons, its backdrop covers every other button.</summary>
         public void Click(string name)
         {
-            var parts = name.Split(' ');
+            var parts = (name ?? throw new ArgumentException("click needs a button name")).Split(' ');
             int nth = parts.Length > 1 ? int.Parse(parts[1]) : 0;
             name = parts[0];
             var all = Object.FindObjectsOfType<Button>();
@@ -75,6 +75,9 @@ namespace Player
             if (button == null) throw new ArgumentException("no active button named " + name);
             button.Press();
         }
+
+        static RunGameManagerScript Battle() =>
+            Object.FindObjectOfType<RunGameManagerScript>() ?? throw new ArgumentException("no battle screen to touch");
 
         static bool OnDialogCanvas(Transform t) => t != null && (t.CompareTag("DialogCanvasTag") || OnDialogCanvas(t.parent));
 

@@ -28,7 +28,7 @@ namespace Player
                 Console.WriteLine("> " + line);
                 if (line == "quit") break;
                 try { host.Do(line); }
-                catch (ArgumentException e) { Console.WriteLine("error: " + e.Message); }
+                catch (Exception e) when (e is ArgumentException || e is FormatException) { Console.WriteLine("error: " + e.Message); }
             }
             return 0;
         }

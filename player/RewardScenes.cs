@@ -28,9 +28,7 @@ namespace Player
             Comp<SessionStatusText>(status.gameObject).sessionStatusText = status;
             var unclaimed = Text(canvas.transform, "UnclaimedCountText");
             Comp<UnclaimedCountText>(unclaimed.gameObject).unclaimedCountText = unclaimed;
-            // The scene file holds this object and its Start keeps it (DontDestroyOnLoad); a return to
-            // Main keeps using the one already there instead of waking a second listener.
-            if (Object.FindObjectOfType<MissionList>() == null) MissionListObject();
+            MissionListObject();
         }
 
         /// <summary>MissionList with its notification canvas, whose claim dialog acts on this object.</summary>

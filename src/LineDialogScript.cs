@@ -11,11 +11,6 @@ public class LineDialogScript : MonoBehaviour
     private Action<int> ParentCallBack;             // コールバック
     private bool ButtonTouchFlg;                    // ボタンを押したフラグ
 
-    private void OnDestroy()
-    {
-        ParentCallBack = null;
-    }
-
     public void SetButtonCallBack(Action<int> callBack)
     {
         ParentCallBack = callBack;

@@ -1,19 +1,17 @@
 /*
- * In-app purchases over Unity IAP: PurchaserInit (called on every result screen) initialises the
- * store once, fills KakakuText with each EN_BUY_KIND's price and sets KakinInitOKFlg. A paid
- * purchase is checked against its receipt and grants its kind: the point pack adds points, HP and
+ * In-app purchases over UnityEngine.Purchasing: PurchaserInit (called on every result screen)
+ * initialises the store once, fills KakakuText with each EN_BUY_KIND's price and sets
+ * KakinInitOKFlg. A paid purchase grants its kind: the point pack adds points, HP and
  * jump raise their level by one, remove-ads sets DelAdsFlg and destroys the banner; then the data
  * is saved and an open shop is redrawn.
  */
 using System;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
 
 public class Purchaser : SingletonMonoBehaviour<Purchaser>, IStoreListener
 {
     static readonly string[] ProductIds = { "point_s", "hp_up", "jump_up", "del_ads" };
-    const string BundleId = "com.example.runner";
     const decimal PointPackNum = 1000;
 
     private IStoreController m_StoreController;
@@ -110,20 +108,6 @@ public class Purchaser : SingletonMonoBehaviour<Purchaser>, IStoreListener
     public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args)
     {
         string id = args.purchasedProduct.definition.id;
-        try
-        {
-            var validator = new CrossPlatformValidator(null, null, BundleId);
-            foreach (IPurchaseReceipt receipt in validator.Validate(args.purchasedProduct.receipt))
-            {
-                Debug.Log("ProcessPurchase receipt: " + receipt.productID + " " + receipt.transactionID);
-            }
-        }
-        catch (IAPSecurityException)
-        {
-            Debug.Log("ProcessPurchase: invalid receipt for " + id);
-            return PurchaseProcessingResult.Complete;
-        }
-
         PlayerDataManagerScript PDataMSc = SingletonMonoBehaviour<PlayerDataManagerScript>.Instance;
         int kind = Array.IndexOf(ProductIds, id);
         switch ((EN_BUY_KIND)kind)

@@ -36,7 +36,7 @@ namespace DG.Tweening
     public static class DOTween
     {
         static readonly List<Tween> tweens = new List<Tween>();
-        static int lastFrame;
+        internal static void Reset() => tweens.Clear();
 
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) =>
             Make(null, () => getter(), v => setter(v), endValue, duration, (a, b, k) => a + (b - a) * k);
@@ -59,15 +59,12 @@ namespace DG.Tweening
 
         static void Hook()
         {
-            if (Time.frameCount < lastFrame) tweens.Clear();   // the engine was reset
-            lastFrame = Time.frameCount;
             Engine.AfterUpdate -= Update;
             Engine.AfterUpdate += Update;
         }
 
         static void Update()
         {
-            lastFrame = Time.frameCount;
             foreach (var t in tweens.ToArray())
             {
                 if (t.killed || t.paused) continue;
@@ -124,7 +121,6 @@ namespace DG.Tweening
     public static class TweenExtensions
     {
         public static T Play<T>(this T t) where T : Tween { t.paused = false; return t; }
-        public static T Pause<T>(this T t) where T : Tween { t.paused = true; return t; }
         public static void Kill(this Tween t) => t.killed = true;
     }
 

@@ -10,7 +10,6 @@ namespace UnityEngine
         internal string name;
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
-        public bool IsName(string stateName) => name == stateName;
     }
 
     public sealed class Animator : Behaviour

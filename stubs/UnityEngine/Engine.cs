@@ -24,7 +24,7 @@ namespace UnityEngine
         static List<GameObject> deferred = new List<GameObject>();
         static float fixedAccum;
 
-        public static bool BuildingPrefab;
+        internal static bool BuildingPrefab;
         public static string ActiveScene = "";
         public static string LastError;
         public static event Action<string> SceneActivated;
@@ -68,6 +68,7 @@ namespace UnityEngine
             TeltebexReward.Reset();
             Purchasing.StandardPurchasingModule.TestPaid = false;
             Advertisements.Advertisement.isInitialized = false;
+            Random.Reset(); Physics2D.Reset(); Input.Reset(); DG.Tweening.DOTween.Reset();
         }
 
         public static void LoadFirstScene(string name) { Activate(name); }
@@ -78,6 +79,8 @@ namespace UnityEngine
             Time.BeginFrame();
             if (pendingScene != null) { var s = pendingScene; pendingScene = null; Activate(s); }
             foreach (var op in loads.ToList()) op.Step();
+            foreach (var b in Live())
+                if (!b.started) { b.started = true; Send(b, "Start"); }
 
             fixedAccum += Time.deltaTime;
             while (Time.timeScale > 0 && fixedAccum >= Time.fixedDeltaTime - 1e-6f)
@@ -211,7 +214,7 @@ namespace UnityEngine
             return methodCache[(type, name)] = m;
         }
 
-        public static void Send(Behaviour b, string name, object arg = null)
+        internal static void Send(Behaviour b, string name, object arg = null)
         {
             var m = FindMethod(b.GetType(), name);
             if (m == null) return;
@@ -224,7 +227,7 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Report(b, name, e.InnerException); }
         }
 
-        public static void Report(Object where, string what, Exception e)
+        internal static void Report(Object where, string what, Exception e)
         {
             LastError = $"Exception in {where?.GetType().Name}.{what} ({where?.name}): {e}";
             Console.Error.WriteLine(LastError);

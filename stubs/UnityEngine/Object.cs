@@ -156,14 +156,7 @@ namespace UnityEngine
         internal List<Coroutine> coroutines = new List<Coroutine>();
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var m = GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-            return StartCoroutine((IEnumerator)m.Invoke(this, null));
-        }
-        public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
         public void StopCoroutine(IEnumerator routine) { foreach (var c in coroutines) if (c.routine == routine) c.done = true; }
-        public void StopCoroutine(string methodName) { foreach (var c in coroutines) if (c.routine.GetType().Name.Contains("<" + methodName + ">")) c.done = true; }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }

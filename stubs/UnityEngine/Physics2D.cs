@@ -70,8 +70,8 @@ namespace UnityEngine
     {
         public static Vector2 gravity = new Vector2(0f, -9.81f);
         public const int DefaultRaycastLayers = ~(1 << 2);
-        static readonly HashSet<(int, int)> contactPairs = new HashSet<(int, int)>();
         static Dictionary<(int, int), (Collider2D, Collider2D)> triggerPairs = new Dictionary<(int, int), (Collider2D, Collider2D)>();
+        internal static void Reset() => triggerPairs.Clear();
 
         internal static void Hook() { Engine.AfterFixedUpdate -= Step; Engine.AfterFixedUpdate += Step; }
 
@@ -164,13 +164,10 @@ namespace UnityEngine
             var seen = new HashSet<(int, int)>();
             foreach (var (a, b) in contacts)
             {
-                var key = Key(a, b);
-                if (!seen.Add(key) || !a.Live || !b.Live) continue;
-                string msg = contactPairs.Contains(key) ? "OnCollisionStay2D" : "OnCollisionEnter2D";
-                Deliver(a, msg, new Collision2D { collider = b });
-                Deliver(b, msg, new Collision2D { collider = a });
+                if (!seen.Add(Key(a, b)) || !a.Live || !b.Live) continue;
+                Deliver(a, "OnCollisionStay2D", new Collision2D { collider = b });
+                Deliver(b, "OnCollisionStay2D", new Collision2D { collider = a });
             }
-            contactPairs.Clear(); contactPairs.UnionWith(seen);
 
             var all = Colliders();
             var now = new Dictionary<(int, int), (Collider2D, Collider2D)>();
@@ -180,7 +177,7 @@ namespace UnityEngine
                     Collider2D a = all[i], b = all[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
                     var ra = a.attachedRigidbody;
-                    if (ra != null && ra == b.attachedRigidbody) continue;   // parts of one body never touch
+                    if (ra == b.attachedRigidbody) continue;   // parts of one body never touch; without a body, nothing does
                     if (!a.Live || !b.Live || !Overlap(a.bounds, b.bounds)) continue;
                     var key = Key(a, b);
                     now[key] = (a, b);
@@ -188,13 +185,6 @@ namespace UnityEngine
                     Deliver(a, "OnTriggerEnter2D", b);
                     if (b.Live) Deliver(b, "OnTriggerEnter2D", a);
                 }
-            foreach (var kv in triggerPairs)
-            {
-                if (now.ContainsKey(kv.Key)) continue;
-                var (a, b) = kv.Value;
-                if (a.Live) Deliver(a, "OnTriggerExit2D", b);
-                if (b.Live) Deliver(b, "OnTriggerExit2D", a);
-            }
             triggerPairs = now;
         }
 

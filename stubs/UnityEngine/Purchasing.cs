@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing and .Security): a store that answers unpaid, so every purchase fails, unless StandardPurchasingModule.TestPaid is set (set only by tests) to make purchases succeed; restoring restores nothing.
+// Stand-in for the in-app purchasing API (UnityEngine.Purchasing and .Security): a store that answers unpaid, so every purchase fails, unless StandardPurchasingModule.TestPaid is set (internal: only the tests can set it) to make purchases succeed; restoring restores nothing.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,7 +45,6 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition { get; }
         public ProductMetadata metadata { get; }
         public bool availableToPurchase => true;
-        public string receipt { get; internal set; }
         internal Product(ProductDefinition d, ProductMetadata m) { definition = d; metadata = m; }
     }
 
@@ -66,7 +65,7 @@ namespace UnityEngine.Purchasing
 
     public class StandardPurchasingModule : IPurchasingModule
     {
-        public static bool TestPaid;
+        internal static bool TestPaid;
         static readonly StandardPurchasingModule instance = new StandardPurchasingModule();
         public static StandardPurchasingModule Instance() => instance;
     }
@@ -90,7 +89,6 @@ namespace UnityEngine.Purchasing
         sealed class Store : IStoreController, IExtensionProvider, IAppleExtensions
         {
             readonly IStoreListener listener;
-            static int transactions;
             public ProductCollection products { get; }
             public Store(IStoreListener l, Product[] all) { listener = l; products = new ProductCollection(all); }
             public T GetExtension<T>() where T : IStoreExtension => (T)(object)this;
@@ -105,9 +103,8 @@ namespace UnityEngine.Purchasing
                     listener.OnPurchaseFailed(product, reason);
                     return;
                 }
-                product.receipt = product.definition.id + "|T" + ++transactions;
                 Engine.Output("store: purchase " + product.definition.id + " paid");
-                if (listener.ProcessPurchase(new PurchaseEventArgs(product)) == PurchaseProcessingResult.Complete) product.receipt = null;
+                listener.ProcessPurchase(new PurchaseEventArgs(product));
             }
         }
     }
@@ -115,18 +112,6 @@ namespace UnityEngine.Purchasing
 
 namespace UnityEngine.Purchasing.Security
 {
-    public interface IPurchaseReceipt { string productID { get; } string transactionID { get; } }
-    public class IAPSecurityException : Exception { public IAPSecurityException(string message) : base(message) { } }
-
-    public class CrossPlatformValidator
-    {
-        sealed class Receipt : IPurchaseReceipt { public string productID { get; set; } public string transactionID { get; set; } }
-        public CrossPlatformValidator(byte[] googlePublicKey, byte[] appleRootCert, string appBundleId) { }
-        public IPurchaseReceipt[] Validate(string unityIAPReceipt)
-        {
-            var parts = unityIAPReceipt?.Split('|');
-            if (parts == null || parts.Length != 2) throw new IAPSecurityException("invalid receipt");
-            return new IPurchaseReceipt[] { new Receipt { productID = parts[0], transactionID = parts[1] } };
-        }
-    }
+    // BuyScript imports this namespace; nothing of it is used.
+    public class IAPSecurityException : Exception { }
 }

@@ -14,7 +14,7 @@ namespace UnityEngine
         public static int frameCount { get; private set; }
         public static float time => scaledTime;
         public static float timeScale { get => scale; set => scale = value; }
-        public static float deltaTime => inFixed ? fixedDeltaTime * scale : Engine.FrameTime * scale;
+        public static float deltaTime => inFixed ? fixedDeltaTime : Engine.FrameTime * scale;
         public static float unscaledDeltaTime => Engine.FrameTime;
         public static float realtimeSinceStartup => unscaled;
         public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
@@ -48,25 +48,22 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
-        static bool mouseDown;
         public static Vector3 mousePosition;
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
-        public static bool GetMouseButtonDown(int button) => mouseDown;
-        public static bool GetMouseButton(int button) => mouseDown;
-        /// <summary>Presses a key (or the mouse) for the next frame only; the player calls this.</summary>
+        public static bool GetMouseButtonDown(int button) => false;     // the player has no mouse
+        /// <summary>Presses a key for the next frame only; the player calls this.</summary>
         public static void Press(KeyCode key) { down.Add(key); Engine.AfterUpdate += Release; }
-        static void Release() { down.Clear(); mouseDown = false; Engine.AfterUpdate -= Release; }
+        static void Release() { down.Clear(); Engine.AfterUpdate -= Release; }
+        internal static void Reset() => down.Clear();
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
-    public interface ILogger { bool logEnabled { get; set; } LogType filterLogType { get; set; } }
-    public class Logger : ILogger { public bool logEnabled { get; set; } = true; public LogType filterLogType { get; set; } = LogType.Log; }
+    public interface ILogger { bool logEnabled { get; set; } }
+    public class Logger : ILogger { public bool logEnabled { get; set; } = true; }
 
     public static class Debug
     {
         public static ILogger unityLogger { get; } = new Logger();
-        public static Action<string> Sink = s => Console.Error.WriteLine(s);
+        static readonly Action<string> Sink = s => Console.Error.WriteLine(s);
         static void Write(string kind, object m) { if (unityLogger.logEnabled) Sink(kind + m); }
         public static void Log(object message) => Write("", message);
         public static void Log(object message, Object context) => Write("", message);
@@ -90,7 +87,7 @@ namespace UnityEngine
             if (!File.Exists(file)) return null;
             var obj = (Object)JsonSerializer.Deserialize(File.ReadAllText(file), type, new JsonSerializerOptions { IncludeFields = true });
             obj.name = Path.GetFileName(path);
-            return obj;
+            return Engine.resources[path] = obj;
         }
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true, progress = 1f };
     }

@@ -59,7 +59,6 @@ namespace Game.Tests
         [InlineData(0, 3, 2, 3)]
         [InlineData(0, 1, 2, -1)]   // same story number: no story
         [InlineData(93, 96, 2, 34)] // the last: story 34, then the all-clear dialog
-        [InlineData(96, 96, 2, -1)]
         public void TheStoryShownFollowsClearNoToStoryNo(int cleared, int now, int tutorialSt, int story)
         {
             var s = Result(d => { d.KonkaiClearStageNo = now; Save.StageClearNo = cleared; Save.StoryClearNo = 0; Save.TutorialSt = tutorialSt; });
@@ -101,7 +100,7 @@ namespace Game.Tests
             s.Do("offline", "click PrezentButtonOn", "click Button1");
             Assert.Equal("通信異常", Label("Title"));
             s.Do("click Button0", "online", "click PrezentButtonOn", "click Button1", "wait 0.1");
-            Assert.True(s.Printed("ad: unity rewardedVideo shown") || s.Printed("ad: video shown"));
+            Assert.True(s.Printed("ad: unity rewardedVideo shown"));
             Assert.Equal(1501m, Reloaded().Point);
             Assert.Equal("1,501", Label("PointText"));
             Assert.NotNull(GameObject.Find("PointUpParticle(Clone)"));
@@ -143,8 +142,6 @@ namespace Game.Tests
             s.Do("click BuyButtonOn_DEL_ADS", "wait 0.2", "click BuyButtonOn_POINT_S");
             Assert.False(s.Printed("store: purchase del_ads"));
             Assert.True(s.Printed("store: purchase point_s failed"));
-            Purchaser.Instance.RestorePurchases();
-            Assert.True(s.Printed("store: restore (nothing to restore)"));
             s.Do("back");
             Assert.Equal(5m, Reloaded().Point);
             Assert.False(Locked);

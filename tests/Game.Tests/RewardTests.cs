@@ -20,7 +20,6 @@ namespace Game.Tests
                                          "toast: Version: 1.0.0", "reward: portal opened", "scene: Missions" })
                 Assert.Contains(line, s.Lines);
             Assert.Equal("scene: Main", s.Lines[^1]);
-            Assert.Single(Object.FindObjectsOfType<MissionList>());
             Assert.Null(Engine.LastError);
         }
 

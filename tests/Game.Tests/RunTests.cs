@@ -68,7 +68,7 @@ namespace Game.Tests
             s.Do("touch", "wait 0.2");
             Assert.True(Player.transform.position.y > ground + 1f);
             s.Do("touch");
-            Assert.NotNull(GameObject.Find("SecondJump"));
+            Assert.True(GameObject.Find("SecondJump").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime < 0.2f);
             s.Do("release", "wait 1");
 
             bool barDown = false;

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public sealed class Session : IDisposable
+    public sealed class Session
     {
         public readonly List<string> Lines = new List<string>();
         public readonly string Dir;
@@ -30,7 +30,5 @@ namespace Game.Tests
         }
 
         public bool Printed(string text) => Lines.Exists(l => l.Contains(text));
-
-        public void Dispose() { }
     }
 }
