@@ -54,14 +54,7 @@ namespace UnityEngine
     {
         public float orthographicSize = 5f;
 
-        public static Camera main
-        {
-            get
-            {
-                var all = Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToList();
-                return all.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? all.FirstOrDefault();
-            }
-        }
+        public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
