@@ -1,6 +1,6 @@
 /*
  * Holds the game's text tables: the story pages (stories 0 to 35; story 1, the tutorial, runs to
- * page 10), the story titles, the clear-number to story-number table, and the how-to pages that
+ * page 18), the story titles, the clear-number to story-number table, and the how-to pages that
  * also serve as the tutorial images shown after a story's last page. The text is placeholder text.
  * The story viewers type a page out character by character and skip a '<...>' tag as one step.
  */
@@ -10,7 +10,7 @@ public class GTextDataScript : SingletonMonoBehaviour<GTextDataScript>
 {
     const int StoryNum = 36;                // ストーリー数 (0～35)
     const int TutorialStoryNo = 1;          // チュートリアルのストーリー
-    const int TutorialLastPage = 10;        // チュートリアルの最終ページ
+    const int TutorialLastPage = 18;        // チュートリアルの最終ページ
     const int StoryPageNum = 3;             // 通常ストーリーのページ数
     const int TutoPageNum = 5;              // あそびかたのページ数
 

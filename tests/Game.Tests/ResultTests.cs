@@ -55,7 +55,6 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(0, 3, 1, 1)]    // first game over: the tutorial story 1, then TutorialSt 2
         [InlineData(0, 3, 2, 3)]
         [InlineData(0, 1, 2, -1)]   // same story number: no story
         [InlineData(93, 96, 2, 34)] // the last: story 34, then the all-clear dialog
@@ -71,6 +70,31 @@ namespace Game.Tests
                 s.Do(GameObject.Find("SkipButtonOn") != null ? "click SkipButtonOn" : "click OnTap", "wait 0.2");
             Assert.Equal(now == 96, Label("Title") == "全ステージクリア");
             Assert.Equal(now == 96, Locked);
+            Assert.Null(Engine.LastError);
+        }
+
+        [Fact]
+        public void AfterTheFirstGameOverTheTutorialStoryGuidesAPowerUp()
+        {
+            var s = Result(d => { d.KonkaiClearStageNo = 3; Save.StoryClearNo = 0; Save.TutorialSt = 1; Save.Point = 1000; Save.ChPoint = 1100; });
+            void TapUntil(string button) { for (int i = 0; i < 9 && GameObject.Find(button) == null; i++) s.Do("click OnTap", "wait 1"); }
+            Assert.Contains("ストーリー1、1ページ目。", Label("StoryText"));
+            Assert.Equal(2, Save.TutorialSt);
+            s.Do("click SkipButtonOn", "wait 1");
+            TapUntil("TutoKyoukaButton");
+            Assert.Contains("ストーリー1、14ページ目。", Label("StoryText"));
+            s.Do("click TutoKyoukaButton", "wait 1");
+            Assert.True(Manager.PowerUpSc.gameObject.activeSelf);
+            s.Do("click TutoPowerUpButton", "wait 1");
+            Assert.Equal((900m, 1), (Reloaded().Point, Save.LvData[0]));
+            TapUntil("TutoModoruButtonOn");
+            s.Do("click TutoModoruButtonOn", "wait 1");
+            Assert.False(Manager.PowerUpSc.gameObject.activeSelf);
+            s.Do("click OnTap", "wait 1");
+            Assert.Equal("あそびかた4", Label("Title"));
+            s.Do("click OnTap", "wait 1");
+            Assert.Null(UnityEngine.Object.FindObjectOfType<StageStartStoryScript>());
+            Assert.False(Locked);
             Assert.Null(Engine.LastError);
         }
 
