@@ -1075,7 +1075,7 @@ public class RunGameManagerScript : MonoBehaviour
 
     }
 
-    public virtual void KillCharacter(Jumper player, bool otita_flg = true)
+    public virtual void KillCharacter(Jumper player, bool otita_flg = false)
     {
         if (GameStatus_GameOver())
         {

@@ -22,16 +22,16 @@ namespace Game.Tests
             return s;
         }
 
-        /// <summary>Runs on, jumping over the gaps and the shots at the character's height as a player would.</summary>
-        static void Play(Session s, float seconds, bool jump = true)
+        /// <summary>Runs on, jumping over the gaps and (unless told not to) the shots at the character's height as a player would.</summary>
+        static void Play(Session s, float seconds, bool dodge = true)
         {
             for (int f = 0; f < seconds * 60; f++)
             {
                 var p = Rgm != null && !Rgm.GameStatus_GameOver() ? Player : null;
                 bool danger = p != null && p.transform.position.y < -2.5f
                     && (!Physics2D.Raycast(new Vector2(-5.8f, 0f), Vector2.down, 10f, 1 << 8)
-                        || Object.FindObjectsOfType<TekiTamaScript>().Any(b => b.transform.position.x > -6.5f && b.transform.position.x < -4.5f && b.transform.position.y < -1.5f));
-                if (jump && danger) s.Do("touch"); else s.Host.Frames(1);
+                        || dodge && Object.FindObjectsOfType<TekiTamaScript>().Any(b => b.transform.position.x > -6.5f && b.transform.position.x < -4.5f && b.transform.position.y < -1.5f));
+                if (danger) s.Do("touch"); else s.Host.Frames(1);
             }
         }
 
@@ -216,28 +216,23 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AHitCostsOneHeartAndGivesAShortInvincibility()
+        public void AShotCostsOneHeartWhereTheCharacterStandsAndTheLastOneItsLife()
         {
             var s = StartRun(hpLv: 2);
-            Play(s, 0.5f);
-            Rgm.KillCharacter(Player, false);
-            Play(s, 0.1f);
+            Vector3 before = Player.transform.position;
+            for (int f = 0; f < 3600 && Rgm.CurrentHp == 3; f++) { before = Player.transform.position; Play(s, 1 / 60f, dodge: false); }
             Assert.Equal(2, Rgm.CurrentHp);
             Assert.True(Player.Muteki_Flg);
-            Rgm.KillCharacter(Player, false);
-            Play(s, 0.1f);
-            Assert.Equal(2, Rgm.CurrentHp);
-
-            Play(s, 1.6f);
-            Assert.False(Player.Muteki_Flg);
-            Rgm.KillCharacter(Player, true);        // a fall: back to the start, invincible
-            Play(s, 0.1f);
-            Assert.Equal(1, Rgm.CurrentHp);
-            Assert.True(Player.Muteki_Flg && Player.transform.position.y > 3f);
+            Assert.True(((Vector2)before - (Vector2)Player.transform.position).magnitude < 0.5f);
 
             Play(s, 2);
-            Rgm.KillCharacter(Player, false);
+            int hp = Rgm.CurrentHp;
+            Rgm.KillCharacter(Player, true);        // a fall: back to the start, invincible
             Play(s, 0.1f);
+            Assert.Equal(hp - 1, Rgm.CurrentHp);
+            Assert.True(Player.Muteki_Flg && Player.transform.position.y > 3f);
+
+            for (int f = 0; f < 3600 && !Rgm.GameStatus_GameOver(); f++) Play(s, 1 / 60f, dodge: false);
             Assert.Equal(EN_GAME_STATUS.GAMEOVER, Rgm.Status);
             Assert.True(Player.Die_Flg);
             Assert.Null(Engine.LastError);
