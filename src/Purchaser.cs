@@ -116,10 +116,10 @@ public class Purchaser : SingletonMonoBehaviour<Purchaser>, IStoreListener
                 PDataMSc.AddPoint(PointPackNum);
                 break;
             case EN_BUY_KIND.HP_UP:
-                PDataMSc.ChangeLvData(EN_LV_KIND.HP, 1);
+                PDataMSc.SetLvData(EN_LV_KIND.HP, PDataMSc.GameData.LvData[(int)EN_LV_KIND.HP] + 1);
                 break;
             case EN_BUY_KIND.JUMP_UP:
-                PDataMSc.ChangeLvData(EN_LV_KIND.JUMP, 1);
+                PDataMSc.SetLvData(EN_LV_KIND.JUMP, PDataMSc.GameData.LvData[(int)EN_LV_KIND.JUMP] + 1);
                 break;
             case EN_BUY_KIND.DEL_ADS:
                 PDataMSc.GameData.DelAdsFlg = true;

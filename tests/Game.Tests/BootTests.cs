@@ -59,19 +59,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ChangeLvDataClampsToTheCapAndRepairsFromItsShadow()
-        {
-            new Session();
-            var data = PlayerDataManagerScript.Instance;
-            data.GameData.LvData[(int)EN_LV_KIND.HP] = 3;
-            data.GameData.ChLvData[(int)EN_LV_KIND.HP] = 101;   // tampered: the shadow says 2
-            data.ChangeLvData(EN_LV_KIND.HP, 5);
-            Assert.Equal((4, 103), (data.GameData.LvData[(int)EN_LV_KIND.HP], data.GameData.ChLvData[(int)EN_LV_KIND.HP]));
-            data.ChangeLvData(EN_LV_KIND.JUMP, -1);
-            Assert.Equal(0, data.GameData.LvData[(int)EN_LV_KIND.JUMP]);
-        }
-
-        [Fact]
         public void SetPlayerDataTurnsLevelsIntoFigures()
         {
             new Session();

@@ -175,11 +175,14 @@ namespace Game.Tests
         [Fact]
         public void APaidPurchaseGrantsItsKindAndSaves()
         {
-            var s = Result(d => { Save.LvData[3] = 3; Save.ChLvData[3] = 102; });
+            var s = Result(d => { Save.Point = 10000; Save.ChPoint = 10100; });
+            s.Do("click PowerUpButtonOn", "click HpPowerUpButton", "click HpPowerUpButton", "click HpPowerUpButton",
+                "click JumpPowerUpButton", "click JumpPowerUpButton", "click BackButton");
+            Assert.Equal((0m, 3, 2), (Reloaded().Point, Save.LvData[3], Save.LvData[4]));
             StandardPurchasingModule.TestPaid = true;
             foreach (var kind in new[] { "POINT_S", "HP_UP", "JUMP_UP", "DEL_ADS" }) s.Do("click ShopButtonOn", "wait 0.2", "click BuyButtonOn_" + kind, "wait 0.2", "back");
             var save = Reloaded();
-            Assert.Equal((1000m, 4, 1, true), (save.Point, save.LvData[3], save.LvData[4], save.DelAdsFlg));
+            Assert.Equal((1000m, 4, 3, true), (save.Point, save.LvData[3], save.LvData[4], save.DelAdsFlg));
             Assert.True(s.Printed("ad: banner hidden"));
             s.Do("click ShopButtonOn");
             Assert.Null(GameObject.Find("HP_UP"));
