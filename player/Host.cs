@@ -43,6 +43,7 @@ namespace Player
         {
             var parts = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
             string arg = parts.Length > 1 ? parts[1].Trim() : null;
+            if (parts[0] is "click" or "touch" or "release" or "show") Engine.StartPending();   // a tap reaches an object after its Start
             switch (parts[0])
             {
                 case "click": Click(arg); break;
@@ -84,8 +85,11 @@ namespace Player
         public void Show()
         {
             output("scene: " + Engine.ActiveScene);
-            foreach (var t in Object.FindObjectsOfType<Text>()) if (t.enabled) output("  " + t.gameObject.name + ": " + t.text);
-            foreach (var t in Object.FindObjectsOfType<TextMeshProUGUI>()) if (t.enabled) output("  " + t.gameObject.name + ": " + t.text);
+            foreach (var t in Object.FindObjectsOfType<Text>()) if (t.enabled && Drawn(t.transform)) output("  " + t.gameObject.name + ": " + t.text);
+            foreach (var t in Object.FindObjectsOfType<TextMeshProUGUI>()) if (t.enabled && Drawn(t.transform)) output("  " + t.gameObject.name + ": " + t.text);
         }
+
+        /// <summary>False under a disabled Canvas, which draws nothing.</summary>
+        static bool Drawn(Transform t) => t == null || t.GetComponent<Canvas>()?.enabled != false && Drawn(t.parent);
     }
 }

@@ -79,8 +79,7 @@ namespace UnityEngine
             Time.BeginFrame();
             if (pendingScene != null) { var s = pendingScene; pendingScene = null; Activate(s); }
             foreach (var op in loads.ToList()) op.Step();
-            foreach (var b in Live())
-                if (!b.started) { b.started = true; Send(b, "Start"); }
+            StartPending();
 
             fixedAccum += Time.deltaTime;
             while (Time.timeScale > 0 && fixedAccum >= Time.fixedDeltaTime - 1e-6f)
@@ -95,13 +94,19 @@ namespace UnityEngine
                 finally { Time.inFixed = false; }
             }
 
-            foreach (var b in Live())
-                if (!b.started) { b.started = true; Send(b, "Start"); }
+            StartPending();
             foreach (var b in Live()) if (b.started) Send(b, "Update");
             RunCoroutines();
             foreach (var b in Live()) if (b.started) Send(b, "LateUpdate");
             AfterUpdate?.Invoke();
             EndOfFrame();
+        }
+
+        /// <summary>Runs Start on every live behaviour that has not had it yet.</summary>
+        public static void StartPending()
+        {
+            foreach (var b in Live())
+                if (!b.started) { b.started = true; Send(b, "Start"); }
         }
 
         static List<Behaviour> Live()
