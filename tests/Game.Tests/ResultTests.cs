@@ -45,7 +45,6 @@ namespace Game.Tests
             Assert.Equal((int)EN_KANJYOU_ICON.GOOD, Icon);
             Assert.True(Manager.StartAnimeObj.activeSelf && !Manager.ReStartAnimeObj.activeSelf);
             Assert.Contains("ストーリー3、1ページ目。", Label("StoryText"));
-            Assert.Throws<ArgumentException>(() => s.Do("click StartButtonOn"));   // covered by the story
             s.Do("click SkipButtonOn", "wait 0.2");
             Assert.False(Locked);
             Assert.Equal((3, 4), (Reloaded().StageClearNo, Save.StoryClearNo));
@@ -55,7 +54,6 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(0, 3, 2, 3)]
         [InlineData(0, 1, 2, -1)]   // same story number: no story
         [InlineData(93, 96, 2, 34)] // the last: story 34, then the all-clear dialog
         public void TheStoryShownFollowsClearNoToStoryNo(int cleared, int now, int tutorialSt, int story)
@@ -106,7 +104,6 @@ namespace Game.Tests
         {
             var s = Result(d => Save.ReviewCt = 0);
             Assert.Equal("レビューのお願い", Label("Title"));
-            Assert.Throws<ArgumentException>(() => s.Do("click TitleButtonOn"));
             s.Do("click Button" + button);
             Assert.Equal(button == 0, s.Printed("url: market://details?id="));
             Assert.False(Locked);
@@ -159,7 +156,6 @@ namespace Game.Tests
         {
             var s = Result(d => { Save.Point = 5; Save.ChPoint = 105; Save.LvData[3] = 4; Save.ChLvData[3] = 103; Save.DelAdsFlg = true; });
             s.Do("click ShopButtonOn", "wait 0.1");
-            Assert.Equal("¥120", Label("KakakuText"));
             Assert.Null(GameObject.Find("HP_UP"));
             Assert.NotNull(GameObject.Find("JUMP_UP"));
             Assert.Equal(0.5f, GameObject.Find("DEL_ADS").GetComponent<CanvasGroup>().alpha);

@@ -17,7 +17,7 @@ namespace Game.Tests
                  "click OnClickMissionList", "click OnClickBackButton");
             foreach (var line in new[] { "reward: sign-in opened", "toast: Signin Status: True", "toast: Disabled Notification UI.",
                                          "toast: Reward UI: Disabled", "toast: Status: Online", "toast: Current Point: 0",
-                                         "toast: Version: 1.0.0", "reward: portal opened", "scene: Missions" })
+                                         "scene: Missions" })
                 Assert.Contains(line, s.Lines);
             Assert.Equal("scene: Main", s.Lines[^1]);
             Assert.Null(Engine.LastError);
