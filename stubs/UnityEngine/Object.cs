@@ -27,7 +27,6 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => Alive(o);
         public override bool Equals(object o) => o is Object u ? this == u : (o == null && !Alive(this));
         public override int GetHashCode() => id;
         public override string ToString() => name;
@@ -38,11 +37,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, null, null, false);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Instantiate(original, parent, null, null, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Engine.Instantiate(original, parent, null, null, worldPositionStays);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Instantiate(original, null, position, rotation, true);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Engine.Instantiate(original, parent, position, rotation, true);
-        public static Object Instantiate(Object original) => Engine.Instantiate(original, null, null, null, false);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Instantiate(original, null, position, rotation, true);
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) => Engine.FindObjectsOfType(type).FirstOrDefault();
@@ -52,10 +47,7 @@ namespace UnityEngine
     }
 
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
-    }
+    public class ScriptableObject : Object { }
 
     public sealed class GameObject : Object
     {
@@ -68,7 +60,6 @@ namespace UnityEngine
         public int layer;
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -87,7 +78,6 @@ namespace UnityEngine
         public bool CompareTag(string t) => tagValue == t;
         public bool activeSelf => activeSelfValue;
         public bool activeInHierarchy => activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public GameObject gameObject => this;
 
         public void SetActive(bool value) => Engine.SetActive(this, value);
 
@@ -105,8 +95,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => transform.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
 
         public static GameObject Find(string name) => Engine.Find(name);
         public static GameObject FindWithTag(string tag) => Engine.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.CompareTag(tag));
@@ -119,12 +107,9 @@ namespace UnityEngine
         public GameObject gameObject => gameObjectRef;
         public Transform transform => gameObjectRef?.transform;
         public override string name { get => gameObjectRef?.name; set { if (gameObjectRef != null) gameObjectRef.name = value; } }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public bool CompareTag(string t) => gameObject.CompareTag(t);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => transform.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
     }

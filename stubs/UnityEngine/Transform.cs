@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Transform (and RectTransform): the hierarchy and position, rotation and
 // scale, local and world.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -9,7 +8,7 @@ namespace UnityEngine
 {
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentRef;
         internal List<Transform> children = new List<Transform>();
@@ -25,9 +24,7 @@ namespace UnityEngine
         public Transform root => parentRef == null ? this : parentRef.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 wp = position; Quaternion wr = rotation; Vector3 ws = lossyScale;
@@ -57,7 +54,6 @@ namespace UnityEngine
         }
         public Vector3 lossyScale => parentRef == null ? localScale : Vector3.Scale(parentRef.lossyScale, localScale);
         public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
         public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
@@ -69,7 +65,6 @@ namespace UnityEngine
         }
 
         public void Translate(Vector3 t) => Translate(t, Space.Self);
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
         public void Translate(Vector3 t, Space relativeTo)
         {
             if (relativeTo == Space.World) position += t;
@@ -93,7 +88,7 @@ namespace UnityEngine
             foreach (var c in children.ToList())
                 foreach (var d in c.SelfAndDescendants()) yield return d;
         }
-        public new T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public new T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             if (!includeInactive && !gameObject.activeInHierarchy && !gameObject.isAsset) return new T[0];
