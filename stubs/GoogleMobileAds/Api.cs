@@ -29,24 +29,20 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs { public string Message { get; set; } }
     public class CustomNativeEventArgs : EventArgs { }
-    public class Reward : EventArgs { public string Type { get; set; } public double Amount { get; set; } }
+    public class Reward : EventArgs { }
 
     public class BannerView
     {
         readonly AdSize size;
         bool loaded, destroyed;
         public bool Visible { get; private set; }
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { size = adSize; }
         public void LoadAd(AdRequest request)
         {
-            if (destroyed) return;
-            if (!AdRequest.Online) { OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "Network Error" }); return; }
+            if (destroyed || !AdRequest.Online) return;
             bool first = !loaded;
             loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
             if (first) Show();
         }
         public void Show()
@@ -114,7 +110,7 @@ namespace GoogleMobileAds.Api
             Engine.Output("ad: video shown");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdStarted?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }

@@ -3,15 +3,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult { Ok }
-
     public static class Analytics
     {
-        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData) => AnalyticsResult.Ok;
+        public static void CustomEvent(string customEventName, IDictionary<string, object> eventData) { }
     }
 
     public static class AnalyticsEvent
     {
-        public static AnalyticsResult LevelStart(int levelIndex, IDictionary<string, object> eventData = null) => AnalyticsResult.Ok;
+        public static void LevelStart(int levelIndex, IDictionary<string, object> eventData = null) { }
     }
 }

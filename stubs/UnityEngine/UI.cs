@@ -13,8 +13,6 @@ namespace UnityEngine
     public sealed class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
-        public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 
     public static class RectTransformUtility
@@ -87,15 +85,11 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        public bool interactable = true;
-
         public bool IsInteractable()
         {
-            if (!interactable) return false;
             for (var t = transform; t != null; t = t.parent)
                 foreach (var c in t.gameObject.GetComponents<Behaviour>())
                 {
-                    if (c is CanvasGroup g && g.enabled && (!g.interactable || !g.blocksRaycasts)) return false;
                     if (c is Canvas cv && !cv.enabled) return false;
                 }
             return true;
@@ -119,9 +113,8 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float minValue, maxValue = 1f;
         float v;
-        public float value { get => v; set => v = Mathf.Clamp(value, minValue, maxValue); }
+        public float value { get => v; set => v = Mathf.Clamp(value, 0f, 1f); }
     }
 
     public class CanvasScaler : UIBehaviour
