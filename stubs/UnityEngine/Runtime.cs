@@ -22,9 +22,9 @@ namespace UnityEngine
         internal static void Reset() { scaledTime = unscaled = 0; scale = 1f; frameCount = 0; }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum SystemLanguage { Japanese = 22, English = 10, Unknown = 42 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+    public enum SystemLanguage { Japanese = 22 }
 
     public static class Application
     {
@@ -33,7 +33,6 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage = SystemLanguage.Japanese;
         public static string persistentDataPath = Path.Combine(Directory.GetCurrentDirectory(), "save");
         public static int targetFrameRate = -1;
-        public static bool isPlaying => true;
         public static void OpenURL(string url) => Engine.Output("url: " + url);
         public static void Quit() => Engine.Output("quit: Application.Quit");
     }
@@ -43,7 +42,7 @@ namespace UnityEngine
         public static int width = 1920, height = 1080;
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13, Mouse0 = 323 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
@@ -66,10 +65,8 @@ namespace UnityEngine
         static readonly Action<string> Sink = s => Console.Error.WriteLine(s);
         static void Write(string kind, object m) { if (unityLogger.logEnabled) Sink(kind + m); }
         public static void Log(object message) => Write("", message);
-        public static void Log(object message, Object context) => Write("", message);
         public static void LogWarning(object message) => Write("warning: ", message);
         public static void LogError(object message) => Write("error: ", message);
-        public static void LogError(object message, Object context) => Write("error: ", message);
     }
 
     public static class Resources
