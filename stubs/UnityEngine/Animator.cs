@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         internal string name;
         public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
     }
 
     public sealed class Animator : Behaviour
@@ -32,7 +31,6 @@ namespace UnityEngine
         State current;
         float normalized;
         int plays;
-        public float speed = 1f;
 
         // ---- set-up used by the player ----
         public State AddState(string name, float length, bool loop, params (float time, string method)[] events)
@@ -58,16 +56,13 @@ namespace UnityEngine
             if (p == null) parameters.Add(p = new Param { Hash = hash });
             return p;
         }
-        public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void SetTrigger(int id) => P(id).B = true;
         public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
         public void SetBool(int id, bool value) => P(id).B = value;
         public bool GetBool(string name) => P(StringToHash(name)).B;
         public void SetInteger(string name, int value) => P(StringToHash(name)).I = value;
-        public void SetInteger(int id, int value) => P(id).I = value;
         public int GetInteger(string name) => P(StringToHash(name)).I;
         public void SetFloat(string name, float value) => P(StringToHash(name)).F = value;
-        public void SetFloat(int id, float value) => P(id).F = value;
 
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
         {
@@ -80,7 +75,7 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             if (current == null && states.Count > 0) Play(states[0].Name);
-            return new AnimatorStateInfo { name = current?.Name, normalizedTime = normalized, length = current?.Length ?? 0f };
+            return new AnimatorStateInfo { name = current?.Name, normalizedTime = normalized };
         }
 
         void Update()
@@ -96,7 +91,7 @@ namespace UnityEngine
             }
             float mul = current.SpeedParameter != null ? P(StringToHash(current.SpeedParameter)).F : 1f;
             float from = normalized;
-            normalized += Time.deltaTime * speed * mul / Math.Max(current.Length, 1e-4f);
+            normalized += Time.deltaTime * mul / Math.Max(current.Length, 1e-4f);
             int n = plays;
             FireEvents(from, normalized);
             if (n != plays || current == null || !isActiveAndEnabled) return;

@@ -64,20 +64,19 @@ namespace UnityEngine
         }
     }
 
-    // Plays on activation (playOnAwake); isPlaying stays true for its duration in scaled time, or
-    // for good when it loops. Play and Stop reach the particle systems below it too.
+    // Plays on activation; isPlaying stays true for its duration in scaled time. Play and Stop
+    // reach the particle systems below it too.
     public sealed class ParticleSystem : Behaviour
     {
         public float duration = 1f;
-        public bool loop, playOnAwake = true;
         bool playing;
         float startedAt;
 
-        public bool isPlaying => playing && (loop || Time.time - startedAt < duration);
+        public bool isPlaying => playing && Time.time - startedAt < duration;
         public void Play() { foreach (var p in All()) { p.playing = true; p.startedAt = Time.time; } }
         public void Stop() { foreach (var p in All()) p.playing = false; }
         IEnumerable<ParticleSystem> All() => GetComponentsInChildren<ParticleSystem>(true);
-        void OnEnable() { if (playOnAwake) { playing = true; startedAt = Time.time; } }
+        void OnEnable() { playing = true; startedAt = Time.time; }
         void OnDisable() => playing = false;
     }
 }
