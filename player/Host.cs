@@ -22,7 +22,6 @@ namespace Player
             Directory.CreateDirectory(Application.persistentDataPath);
             Application.platform = platform;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            Time.timeScale = 1f;
             Scenes.Register();
             Engine.SceneActivated += s => output("scene: " + s);
         }
