@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public struct AnimatorStateInfo
     {
-        internal string name;
         public float normalizedTime { get; internal set; }
     }
 
@@ -75,7 +74,7 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             if (current == null && states.Count > 0) Play(states[0].Name);
-            return new AnimatorStateInfo { name = current?.Name, normalizedTime = normalized };
+            return new AnimatorStateInfo { normalizedTime = normalized };
         }
 
         void Update()

@@ -17,7 +17,7 @@ namespace UnityEngine
         public static float deltaTime => inFixed ? fixedDeltaTime : Engine.FrameTime * scale;
         public static float unscaledDeltaTime => Engine.FrameTime;
         public static float realtimeSinceStartup => unscaled;
-        public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
+        public static float fixedDeltaTime => Engine.FrameTime;
         internal static void BeginFrame() { frameCount++; scaledTime += Engine.FrameTime * scale; unscaled += Engine.FrameTime; }
         internal static void Reset() { scaledTime = unscaled = 0; scale = 1f; frameCount = 0; }
     }
