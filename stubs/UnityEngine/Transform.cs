@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Transform (and RectTransform): the hierarchy and position, rotation and
 // scale, local and world.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
