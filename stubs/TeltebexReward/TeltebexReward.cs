@@ -1,4 +1,5 @@
 // Stand-in for the reward SDK (TeltebexReward): one in-memory session holding sign-in, points, unclaimed achievements and the UI flag; screens it would open print a line.
+// ToastUtil, at the end, stands in for the separate toast plugin.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
