@@ -87,7 +87,6 @@ namespace UnityEngine
             foreach (var c in children.ToList())
                 foreach (var d in c.SelfAndDescendants()) yield return d;
         }
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public new T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             if (!includeInactive && !gameObject.activeInHierarchy && !gameObject.isAsset) return new T[0];

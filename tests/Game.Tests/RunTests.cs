@@ -79,7 +79,7 @@ namespace Game.Tests
             }
             Assert.True(barDown);
             Assert.Equal(1, Rgm.StageCtlSc.WaveNo);
-            Assert.Equal(EN_TEKI_STATUS.DESTROY, Rgm.StageCtlSc.StageDatas[0].WaveObj[0].GetComponentInChildren<TekiScript>(true).Teki_Status);
+            Assert.Equal(EN_TEKI_STATUS.DESTROY, Rgm.StageCtlSc.StageDatas[0].WaveObj[0].transform.GetComponentsInChildren<TekiScript>(true)[0].Teki_Status);
             Assert.True(Rgm.NowPoints > 100);
             Assert.Null(Engine.LastError);
         }
