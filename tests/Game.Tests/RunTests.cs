@@ -216,7 +216,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AShotCostsOneHeartWhereTheCharacterStandsAndTheLastOneItsLife()
+        public void AHitCostsOneHeartWhereTheCharacterStandsAndTheLastOneItsLife()
         {
             var s = StartRun(hpLv: 2);
             Vector3 before = Player.transform.position;
