@@ -37,7 +37,7 @@ public class Background : MonoBehaviour {
             SpeedF = ParallaxSpeed * 10.0f;
         }
         SpeedF = SpeedF / 30.0f; 
-        var wrappedValue = Mathf.Repeat(1f * SpeedF, 1f);
+        var wrappedValue = Mathf.Repeat(TempVec2.x + Time.deltaTime * SpeedF, 1f);
 
         TempVec2.x = wrappedValue;
         GetComponent<Renderer>().sharedMaterial.SetTextureOffset("_MainTex", TempVec2);

@@ -127,15 +127,19 @@ namespace Game.Tests
         public void PauseFreezesTheRunUntilTheDialogIsTapped()
         {
             var s = StartRun();
+            var back = GameObject.Find("BackLayer").GetComponent<Renderer>();
             s.Do("wait 0.5", "click PauseButtonOn");
             ulong points = Rgm.NowPoints;
             float x = Player.transform.position.x;
+            float offset = back.sharedMaterial.mainTextureOffset.x;
             s.Do("wait 2");
             Assert.Equal(EN_GAME_STATUS.PAUSE, Rgm.Status);
             Assert.Equal(points, Rgm.NowPoints);
+            Assert.Equal(offset, back.sharedMaterial.mainTextureOffset.x);
             s.Do("click TapEvent", "wait 0.3");
             Assert.Null(GameObject.Find("PauseDialog(Clone)"));
             Assert.True(Rgm.NowPoints > points);
+            Assert.True(back.sharedMaterial.mainTextureOffset.x > offset);     // the background scrolls on
 
             s.Do("back");
             Assert.NotNull(GameObject.Find("PauseDialog(Clone)"));
