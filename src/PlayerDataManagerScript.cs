@@ -37,7 +37,7 @@ public class GameDataClass
     /// </summary>
     public int[] LvData;            // 各種データのレベル
     /// <summary>
-    /// Each entry is kept at the matching LvData entry + 99 by ChangeLvData, so 99 means level 0.
+    /// Each entry is kept at the matching LvData entry + 99 by SetLvData and ChangeLvData, so 99 means level 0.
     /// </summary>
     public int[] ChLvData;          // 各種データのレベル表示後のレベル
 
@@ -326,6 +326,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
         }
 
         GameData.LvData[(int)lv_kind] = lv;
+        GameData.ChLvData[(int)lv_kind] = lv + 99;
     }
 
     /// <summary>

@@ -179,6 +179,8 @@ namespace Game.Tests
             foreach (var kind in new[] { "POINT_S", "HP_UP", "JUMP_UP", "DEL_ADS" }) s.Do("click ShopButtonOn", "wait 0.2", "click BuyButtonOn_" + kind, "wait 0.2", "back");
             var save = Reloaded();
             Assert.Equal((1000m, 4, 3, true), (save.Point, save.LvData[3], save.LvData[4], save.DelAdsFlg));
+            PlayerDataManagerScript.Instance.ChangeLvData(EN_LV_KIND.HP, 0);    // the paid level holds its shadow's check
+            Assert.Equal(4, Save.LvData[3]);
             Assert.True(s.Printed("ad: banner hidden"));
             s.Do("click ShopButtonOn");
             Assert.Null(GameObject.Find("HP_UP"));
