@@ -67,7 +67,7 @@ public class WebViewScript : MonoBehaviour
     {
         yield return null;
         webViewObject.SetVisibility(false);
-        Destroy(webViewObject);
+        Destroy(webViewObject.gameObject);
         gameObject.SetActive(false);
 
         if (SingletonMonoBehaviour<GameManagerScript>.Instance.FadeOnOff)
@@ -95,7 +95,7 @@ public class WebViewScript : MonoBehaviour
     {
         //閉じる音
         SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_PIKO_OK, false);
-        StartCoroutine(CloseButtonCoroutine());
+        SingletonMonoBehaviour<GameManagerScript>.Instance.StartCoroutine(CloseButtonCoroutine());
     }
 
     void OnApplicationPause(bool pauseStatus)

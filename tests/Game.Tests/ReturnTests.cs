@@ -24,7 +24,9 @@ namespace Game.Tests
             Assert.True(PlayerDataManagerScript.Instance.MyWebDialogFlg);
 
             Assert.Equal("CloseButtonOn", GameManagerScript.Instance.BackButtonAction?.Method.Name);
+            var web = Object.FindObjectOfType<WebViewScript>();
             s.Do("back", "wait 0.1");
+            Assert.True(web == null && GameObject.Find("WebViewObject") == null);
             Assert.Equal(1f, Time.timeScale);
             Assert.False(PlayerDataManagerScript.Instance.MyWebDialogFlg);
             Assert.True(GameObject.FindWithTag("FadeCanvasTag") == null || !GameManagerScript.Instance.FadeOnOff);
