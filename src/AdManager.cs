@@ -287,7 +287,11 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
         //リクエスト
         if (!rewardBasedVideo.IsLoaded())
         {
+#if UNITY_IPHONE
+            string reward_id = ios_Reward;
+#else
             string reward_id = Android_Reward;
+#endif
             rewardBasedVideo.LoadAd(adRewardRequest, reward_id);
         }
 
@@ -347,7 +351,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 
         //注意：テスト広告か否かにかかわらず、表示可能な Interstitial はインスタンス毎に 1 回のみ表示できます。
         //一度閉じた全面広告は使わないでdestroyでnullにして　再度インスタンス化する　注意：リワードはこのままでまだ大丈夫　全面広告は2度目以降調べる
-        if (is_close_interstitial && interstitial != null)
+        if (interstitial != null)
         {
             interstitial.Destroy();
         }
@@ -470,6 +474,8 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
         if (BGMPauseFlg)
         {
             Debug.Log("BGM ポーズ解除");
+
+            SoundManager.Instance.SoundMute(PlayerDataManagerScript.Instance.GameData.SoundMute);
 
             BGMPauseFlg = false;
 
