@@ -51,12 +51,12 @@ public class GameManagerScript : SingletonMonoBehaviour<GameManagerScript>
         {
             Debug.Log("デバッグアウト出るよ");
         }
-        Debug.unityLogger.logEnabled = false; // Logを出すかどうか
         RakutenErrFlg = false;
         if (DebugFlg)
         {
             Debug.LogError("デバッグモードで出してるよ。絶対本番で出さないこと");
         }
+        Debug.unityLogger.logEnabled = false; // Logを出すかどうか
         FirstKidouSt = 2;
         PDataMSc = PlayerDataManagerScript.Instance;
     }
