@@ -9,7 +9,7 @@ public class NonActiveTimeScript : MonoBehaviour
 
     private void OnDisable()
     {
-        if (RunGameManagerScript.Instance.GameStatus_GameOver() == false)
+        if (RunGameManagerScript.Instance == null || RunGameManagerScript.Instance.GameStatus_GameOver() == false)
         {
             if (this.gameObject.activeSelf == true)
             {

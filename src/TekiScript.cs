@@ -449,6 +449,7 @@ public class TekiScript : MonoBehaviour
 		}
 		//当たり判定出しとく
 		Hani_HitCt = 0.0f;
+		FirstHitFlg = true;
 
 		Teki_Status = EN_TEKI_STATUS.INIT;
 
@@ -869,7 +870,7 @@ public class TekiScript : MonoBehaviour
 		}
 
 		//player's buff
-		if(RunGameMSc.CurrentPlayableCharacters.AtkPowerUpCt > 0.0f)
+		if(RunGameMSc.CurrentPlayableCharacters != null && RunGameMSc.CurrentPlayableCharacters.AtkPowerUpCt > 0.0f)
 		{
 			damage *= 1.5;
 		}
