@@ -462,8 +462,8 @@ public class ResultManagerScript : MonoBehaviour {
 	{
 		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_PIKO_OK);
         PrezentObj.SetActive(true);
-        ShowDialog();
 		ButtonLock = false;
+        ShowDialog();
 	}
 
     //更新したステージNoのストーリー読むかどうかチェック  更新してたら読む
