@@ -443,6 +443,8 @@ public class RunGameManagerScript : MonoBehaviour
 
 
 
+	private IEnumerator ScoreRoutine;     // 動いているスコア増加のコルーチン
+
 	/// <summary>
 	///スコアの増加　
 	/// </summary>
@@ -450,11 +452,11 @@ public class RunGameManagerScript : MonoBehaviour
     {
         if (status)
         {
-            StartCoroutine(IncrementScore());
+            StartCoroutine(ScoreRoutine = IncrementScore());
         }
         else
         {
-            StopCoroutine(IncrementScore());
+            StopCoroutine(ScoreRoutine);
         }
     }
 
