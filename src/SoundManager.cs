@@ -376,7 +376,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     {
         DOTween.To(
             () => volume.BGM,
-            (float num) => { volume.BGM = (BGMLoopsource.volume = num); },
+            (float num) => { volume.BGM = (BGMLoopsource.volume = BGMIntrosource.volume = num); },
             0f, tf
         );
 
@@ -392,7 +392,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     {
         DOTween.To(
             () => volume.BGM,
-            (float num) => { volume.BGM = (BGMLoopsource.volume = num); },
+            (float num) => { volume.BGM = (BGMLoopsource.volume = BGMIntrosource.volume = num); },
             0.5f, tf
         );
     }
