@@ -69,6 +69,10 @@ public class StageTekiScript : MonoBehaviour
         MyAnimator.SetBool("DieFlg", false);
         MyAnimator.Play("Idle", 0, 0);
         MyAnimator.SetFloat("Speed", 5);
+        for (int i = 0; i < SpMeshArray.Length; i++)
+        {
+            SpMeshArray[i].color = Color.white;
+        }
     }
     void Update()
     {

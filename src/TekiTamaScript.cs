@@ -164,7 +164,7 @@ public class TekiTamaScript : MonoBehaviour
                 {
                     UpFlg = true;
                 }
-                YTimeCt = 0.2f - YTimeCt;
+                YTimeCt = 0.2f + YTimeCt;
             }
         }
 
