@@ -561,7 +561,7 @@ public class StageTekiScript : MonoBehaviour
         }
 
         //攻撃力UPだったら
-        if (RunGameMSc.CurrentPlayableCharacters.AtkPowerUpCt > 0)
+        if (RunGameMSc.CurrentPlayableCharacters != null && RunGameMSc.CurrentPlayableCharacters.AtkPowerUpCt > 0)
         {
             damage *= 1.5f;
         }
