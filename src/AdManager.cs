@@ -259,8 +259,11 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
     public void HandleRewardBasedVideoFailedToLoad(object sender, System.EventArgs args)
     {
         Debug.Log("HandleRewardBasedVideoFailedToLoad");
-        PDataMSc.DougaClose = true;
-        DougaStartFlg = false;
+        if (DougaStartFlg)
+        {
+            PDataMSc.DougaClose = true;
+            DougaStartFlg = false;
+        }
     }
 
     public void HandleRewardBasedVideoOpened(object sender, System.EventArgs args)
