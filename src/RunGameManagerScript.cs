@@ -118,7 +118,7 @@ public class RunGameManagerScript : MonoBehaviour
 		Application.targetFrameRate = 60;// ターゲットとなるフレームレートを毎秒60fpsに設定する
 		
 		TekiPosX = new float[] { -20f, -16f, -13f, 2f, 3.5f, 5f, 6.5f, 8f, 12f, 16f, 20f };
-        TekiPosY = new float[] { -17f, 12f, 7f, 3f, 2f, 1.5f, 1f, 0f, -0.5f, -1f, -7f, -12f, -17f };
+        TekiPosY = new float[] { 17f, 12f, 7f, 3f, 2f, 1.5f, 1f, 0f, -0.5f, -1f, -7f, -12f, -17f };
 
         StageNoToStartWaveNo = new int[99];
         for (int ii = 0; ii < 99; ii++) StageNoToStartWaveNo[ii] = ii * 2;
