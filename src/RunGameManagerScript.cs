@@ -236,7 +236,7 @@ public class RunGameManagerScript : MonoBehaviour
         
         if (Status == EN_GAME_STATUS.GROUND_OK)
         {
-            StageCtlSc.SetStageNo(false);
+            StageCtlSc.SetStageNo(false, true);
             InstantiateCharacters(true);
 
             Resources.UnloadUnusedAssets();

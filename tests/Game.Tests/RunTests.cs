@@ -128,6 +128,7 @@ namespace Game.Tests
         {
             var s = StartRun();
             var back = GameObject.Find("BackLayer").GetComponent<Renderer>();
+            Assert.Equal("back1_0", back.sharedMaterial.name);      // the first stage's own background
             s.Do("wait 0.5", "click PauseButtonOn");
             ulong points = Rgm.NowPoints;
             float x = Player.transform.position.x;
