@@ -1,6 +1,6 @@
 /*
  * Claim-dialog buttons: both hide the notification, and Claim also passes the mission data held on
- * the same object to TeltebexReward.
+ * the same object to RakutenReward.
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -17,7 +17,7 @@ public class ClaimHandler : MonoBehaviour
 	public void OnClickClaim ()
 	{
 		gameObject.GetComponent<CustomNotification>().HideCustomNotification();
-		TeltebexReward.GetInstance().Claim(gameObject.GetComponent<MissionList>().customAchievementData);
+		RakutenReward.GetInstance().Claim(gameObject.GetComponent<MissionList>().customAchievementData);
 	}
 
 	public void OnClickCancel ()

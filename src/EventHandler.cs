@@ -1,5 +1,5 @@
 /*
- * Main-screen buttons. Each one calls the TeltebexReward singleton and then opens one of its
+ * Main-screen buttons. Each one calls the RakutenReward singleton and then opens one of its
  * screens, loads a scene, or shows a returned value in a toast. The scenes "Missions" and "Main"
  * must be in the build for LoadScene to find them.
  */
@@ -10,7 +10,7 @@ public class EventHandler : MonoBehaviour
 {
 	public void OnClickPortal ()
 	{
-		TeltebexReward.GetInstance().OpenPortal();
+		RakutenReward.GetInstance().OpenPortal();
 	}
 
 	public void OnClickMissionList ()
@@ -20,25 +20,25 @@ public class EventHandler : MonoBehaviour
 
 	public void OnClickSessionStatus ()
 	{
-		TeltebexRewardStatus status = TeltebexReward.GetInstance().GetStatus ();
+		RakutenRewardStatus status = RakutenReward.GetInstance().GetStatus ();
 		ToastUtil.Toast(this, "Status: " + status);
 	}
 
 	public void OnClickUnclaimedCount ()
 	{
-		int unclaimedCount = TeltebexReward.GetInstance().GetUnclaimedCount ();
+		int unclaimedCount = RakutenReward.GetInstance().GetUnclaimedCount ();
 		ToastUtil.Toast(this, "Unclaimed count: " + unclaimedCount);
 	}
 
 	public void OnClickCurrentPoint ()
 	{
-		int point = TeltebexReward.GetInstance().GetPoint ();
+		int point = RakutenReward.GetInstance().GetPoint ();
 		ToastUtil.Toast(this, "Current Point: " + point);
 	}
 
 	public void OnClickSigninStatus ()
 	{
-		if (TeltebexReward.GetInstance().IsSignin()) 
+		if (RakutenReward.GetInstance().IsSignin()) 
 			ToastUtil.Toast(this, "Signin Status: True");
 		else
 			ToastUtil.Toast(this, "Signin Status: False");
@@ -49,7 +49,7 @@ public class EventHandler : MonoBehaviour
 	{
 		// The sense is reversed here: IsOptedOut returning true means the feature is shown as
 		// disabled.
-		if (TeltebexReward.GetInstance().IsOptedOut()) 
+		if (RakutenReward.GetInstance().IsOptedOut()) 
 			ToastUtil.Toast(this, "Reward Feature: Disabled");
 		else
 			ToastUtil.Toast(this, "Reward Feature: Enabled");
@@ -58,7 +58,7 @@ public class EventHandler : MonoBehaviour
 	public void OnClickRewardUI ()
 	{
 		// Reads the same flag that OnClickNotificationSwitch toggles.
-		if (TeltebexReward.GetInstance().IsUIEnabled()) 
+		if (RakutenReward.GetInstance().IsUIEnabled()) 
 		    ToastUtil.Toast (this, "Reward UI: Enabled");
 		else
 			ToastUtil.Toast(this, "Reward UI: Disabled");
@@ -68,27 +68,27 @@ public class EventHandler : MonoBehaviour
 	{
 		// Reads the current state and writes its opposite, so each click flips it, and the toast
 		// reports the new state.
-		if(TeltebexReward.GetInstance().IsUIEnabled()) 
+		if(RakutenReward.GetInstance().IsUIEnabled()) 
 		{
-			TeltebexReward.GetInstance().SetUIEnabled(false);
+			RakutenReward.GetInstance().SetUIEnabled(false);
 			ToastUtil.Toast (this, "Disabled Notification UI.");
 		} 
 		else 
 		{
-			TeltebexReward.GetInstance().SetUIEnabled(true);
+			RakutenReward.GetInstance().SetUIEnabled(true);
 			ToastUtil.Toast (this, "Enabled Notification UI.");
 		}
 	}
 
 	public void OnClickSDKVersion ()
 	{
-		string sdkVersion = TeltebexReward.GetInstance().GetVersion ();
+		string sdkVersion = RakutenReward.GetInstance().GetVersion ();
 		ToastUtil.Toast(this, "Version: " + sdkVersion);
 	}
 
 	public void OnClickSignin ()
 	{
-		TeltebexReward.GetInstance().OpenSignin ();	
+		RakutenReward.GetInstance().OpenSignin ();	
 	}
 
 	public void OnClickBackButton ()

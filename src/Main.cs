@@ -1,5 +1,5 @@
 /*
- * Creates the TeltebexReward instance at Start. While enabled, it listens to two static events:
+ * Creates the RakutenReward instance at Start. While enabled, it listens to two static events:
  * user-info changes refresh the mission list and state changes are logged.
  */
 using System.Collections.Generic;
@@ -11,13 +11,13 @@ public class Main : MonoBehaviour
 {
 	private void Start()
 	{
-		TeltebexReward.GetInstance();
+		RakutenReward.GetInstance();
 	}
 
 	private void OnEnable ()
 	{
-		TeltebexRewardEventListener.NotifyUserInfoChanged += NotifyUserInfoChanged;	// User情報に変更があれば呼ばれる。
-		TeltebexRewardEventListener.NotifyStateChanged += NotifyStateChanged;
+		RakutenRewardEventListener.NotifyUserInfoChanged += NotifyUserInfoChanged;	// User情報に変更があれば呼ばれる。
+		RakutenRewardEventListener.NotifyStateChanged += NotifyStateChanged;
 	}
 
 	/// <summary>
@@ -26,16 +26,16 @@ public class Main : MonoBehaviour
 	/// </summary>
 	private void OnDisable ()
 	{
-		TeltebexRewardEventListener.NotifyUserInfoChanged -= NotifyUserInfoChanged;
-		TeltebexRewardEventListener.NotifyStateChanged -= NotifyStateChanged;
+		RakutenRewardEventListener.NotifyUserInfoChanged -= NotifyUserInfoChanged;
+		RakutenRewardEventListener.NotifyStateChanged -= NotifyStateChanged;
 	}
 
 	private void NotifyUserInfoChanged (IDictionary<string, object> userInfo)
 	{
-		TeltebexReward.GetInstance().UpdateMissionList();
+		RakutenReward.GetInstance().UpdateMissionList();
 	}
 
-	private void NotifyStateChanged (TeltebexRewardStatus status)
+	private void NotifyStateChanged (RakutenRewardStatus status)
 	{
 		Debug.Log("# Status changed: "+status);
 	}

@@ -1,5 +1,5 @@
 /*
- * Four buttons, each logging its own fixed trigger code through TeltebexReward.LogAction. They
+ * Four buttons, each logging its own fixed trigger code through RakutenReward.LogAction. They
  * differ only in the string they pass.
  */
 using UnityEngine;
@@ -13,7 +13,7 @@ public class MissionEventHandler : MonoBehaviour
 		// This overwrites the empty initial value, so only this literal reaches LogAction.
 		triggerID = "YOUR_MODAL_ACTION_CODE";
 
-		TeltebexReward.GetInstance().LogAction(triggerID);
+		RakutenReward.GetInstance().LogAction(triggerID);
 	}
 
 
@@ -22,7 +22,7 @@ public class MissionEventHandler : MonoBehaviour
 		string triggerID = string.Empty;
 		triggerID = "YOUR_BANNER_ACTION_CODE";
 
-		TeltebexReward.GetInstance().LogAction(triggerID);
+		RakutenReward.GetInstance().LogAction(triggerID);
 	}
 
 
@@ -31,7 +31,7 @@ public class MissionEventHandler : MonoBehaviour
 		string triggerID = string.Empty;
 		triggerID = "YOUR_CUSTOM_ACTION_CODE";
 
-		TeltebexReward.GetInstance().LogAction(triggerID);
+		RakutenReward.GetInstance().LogAction(triggerID);
 	}
 
 	public void OnClickNone()
@@ -39,6 +39,6 @@ public class MissionEventHandler : MonoBehaviour
 		string triggerID = string.Empty;
 		triggerID = "YOUR_NONE_ACTION_CODE";
 
-		TeltebexReward.GetInstance().LogAction(triggerID);
+		RakutenReward.GetInstance().LogAction(triggerID);
 	}
 }

@@ -23,19 +23,19 @@ public class MissionList : MonoBehaviour
     {
         // Subscribing here and unsubscribing in OnDisable means the static events never call this
         // object while it is disabled or destroyed.
-        TeltebexRewardEventListener.NotifyStateChanged += NotifyStateChanged;
-        TeltebexRewardEventListener.NotifyUserInfoChanged += NotifyUserInfoChanged;
-        TeltebexRewardEventListener.NotifyAchievement += NotifyAchievement;
+        RakutenRewardEventListener.NotifyStateChanged += NotifyStateChanged;
+        RakutenRewardEventListener.NotifyUserInfoChanged += NotifyUserInfoChanged;
+        RakutenRewardEventListener.NotifyAchievement += NotifyAchievement;
     }
 
     void OnDisable()
     {
-        TeltebexRewardEventListener.NotifyStateChanged -= NotifyStateChanged;
-        TeltebexRewardEventListener.NotifyUserInfoChanged -= NotifyUserInfoChanged;
-        TeltebexRewardEventListener.NotifyAchievement -= NotifyAchievement;
+        RakutenRewardEventListener.NotifyStateChanged -= NotifyStateChanged;
+        RakutenRewardEventListener.NotifyUserInfoChanged -= NotifyUserInfoChanged;
+        RakutenRewardEventListener.NotifyAchievement -= NotifyAchievement;
     }
 
-    void NotifyStateChanged(TeltebexRewardStatus status)
+    void NotifyStateChanged(RakutenRewardStatus status)
     {
         Debug.Log("# Status changed.");
     }
@@ -55,7 +55,7 @@ public class MissionList : MonoBehaviour
             // Only custom achievements are stored here, and each new one replaces the last.
             customAchievementData = achievementData;
 
-            if (TeltebexReward.GetInstance().IsUIEnabled())
+            if (RakutenReward.GetInstance().IsUIEnabled())
             {
                 string contents = achievementData.GetName() + ": " + achievementData.GetPoint() + " point";
                 GetComponent<CustomNotification>().ShowCustomNotification(contents);

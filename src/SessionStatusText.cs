@@ -11,6 +11,6 @@ public class SessionStatusText : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        sessionStatusText.text = "Session Status: " + TeltebexReward.GetInstance().GetStatus();
+        sessionStatusText.text = "Session Status: " + RakutenReward.GetInstance().GetStatus();
     }
 }

@@ -9,6 +9,6 @@ public class UnclaimedCountText : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-        unclaimedCountText.text = "Unclaimed Count: " + TeltebexReward.GetInstance().GetUnclaimedCount().ToString();
+        unclaimedCountText.text = "Unclaimed Count: " + RakutenReward.GetInstance().GetUnclaimedCount().ToString();
     }
 }

@@ -65,7 +65,7 @@ namespace UnityEngine
             SceneActivated = null; AfterFixedUpdate = null; AfterUpdate = null;
             Time.Reset();
             GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
-            TeltebexReward.Reset();
+            RakutenReward.Reset();
             Purchasing.StandardPurchasingModule.TestPaid = false;
             Advertisements.Advertisement.isInitialized = false;
             Random.Reset(); Physics2D.Reset(); Input.Reset(); DG.Tweening.DOTween.Reset();

@@ -6,7 +6,7 @@ namespace Game.Tests
     public class RewardTests
     {
         static Canvas Notification => Object.FindObjectOfType<CustomNotification>().customNotificationCanvas;
-        static TeltebexReward Sdk => TeltebexReward.GetInstance();
+        static RakutenReward Sdk => RakutenReward.GetInstance();
 
         [Fact]
         public void MainButtonsToastTheSdkStateTheyChanged()

@@ -1,10 +1,10 @@
-// Stand-in for the reward SDK (TeltebexReward): one in-memory session holding sign-in, points, unclaimed achievements and the UI flag; screens it would open print a line.
+// Stand-in for the reward SDK (RakutenReward): one in-memory session holding sign-in, points, unclaimed achievements and the UI flag; screens it would open print a line.
 // ToastUtil, at the end, stands in for the separate toast plugin.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum TeltebexRewardStatus { Offline, Online }
+public enum RakutenRewardStatus { Offline, Online }
 
 public interface IAchievementData
 {
@@ -13,22 +13,22 @@ public interface IAchievementData
     bool GetIsCustom();
 }
 
-public static class TeltebexRewardEventListener
+public static class RakutenRewardEventListener
 {
-    public static event Action<TeltebexRewardStatus> NotifyStateChanged;
+    public static event Action<RakutenRewardStatus> NotifyStateChanged;
     public static event Action<IDictionary<string, object>> NotifyUserInfoChanged;
     public static event Action<IAchievementData> NotifyAchievement;
     internal static void Reset() { NotifyStateChanged = null; NotifyUserInfoChanged = null; NotifyAchievement = null; }
-    internal static void StateChanged(TeltebexRewardStatus s) => NotifyStateChanged?.Invoke(s);
+    internal static void StateChanged(RakutenRewardStatus s) => NotifyStateChanged?.Invoke(s);
     internal static void UserInfoChanged(IDictionary<string, object> info) => NotifyUserInfoChanged?.Invoke(info);
     internal static void Achievement(IAchievementData a) => NotifyAchievement?.Invoke(a);
 }
 
-public class TeltebexReward
+public class RakutenReward
 {
     const int MissionPoint = 10;
-    static TeltebexReward instance;
-    TeltebexRewardStatus status = TeltebexRewardStatus.Offline;
+    static RakutenReward instance;
+    RakutenRewardStatus status = RakutenRewardStatus.Offline;
     bool signedIn, uiEnabled = true;
     int point;
     readonly List<IAchievementData> unclaimed = new List<IAchievementData>();
@@ -41,27 +41,27 @@ public class TeltebexReward
         public bool GetIsCustom() => custom;
     }
 
-    internal static void Reset() { instance = null; TeltebexRewardEventListener.Reset(); }
+    internal static void Reset() { instance = null; RakutenRewardEventListener.Reset(); }
 
-    public static TeltebexReward GetInstance()
+    public static RakutenReward GetInstance()
     {
-        if (instance == null) instance = new TeltebexReward();
+        if (instance == null) instance = new RakutenReward();
         instance.UpdateStatus();
         return instance;
     }
 
     void UpdateStatus()
     {
-        var s = Application.internetReachability == NetworkReachability.NotReachable ? TeltebexRewardStatus.Offline : TeltebexRewardStatus.Online;
+        var s = Application.internetReachability == NetworkReachability.NotReachable ? RakutenRewardStatus.Offline : RakutenRewardStatus.Online;
         if (s == status) return;
         status = s;
-        TeltebexRewardEventListener.StateChanged(s);
+        RakutenRewardEventListener.StateChanged(s);
     }
 
     void UserInfoChanged() =>
-        TeltebexRewardEventListener.UserInfoChanged(new Dictionary<string, object> { { "unclaimedCount", unclaimed.Count }, { "point", point }, { "signin", signedIn } });
+        RakutenRewardEventListener.UserInfoChanged(new Dictionary<string, object> { { "unclaimedCount", unclaimed.Count }, { "point", point }, { "signin", signedIn } });
 
-    public TeltebexRewardStatus GetStatus() => status;
+    public RakutenRewardStatus GetStatus() => status;
     public int GetUnclaimedCount() => unclaimed.Count;
     public int GetPoint() => point;
     public bool IsSignin() => signedIn;
@@ -75,7 +75,7 @@ public class TeltebexReward
     public void OpenSignin()
     {
         Engine.Output("reward: sign-in opened");
-        if (signedIn || status != TeltebexRewardStatus.Online) return;
+        if (signedIn || status != RakutenRewardStatus.Online) return;
         signedIn = true;
         UserInfoChanged();
     }
@@ -86,7 +86,7 @@ public class TeltebexReward
         unclaimed.Add(a);
         if (uiEnabled && !a.custom) Engine.Output("reward: mission achieved: " + a.name);
         UserInfoChanged();
-        TeltebexRewardEventListener.Achievement(a);
+        RakutenRewardEventListener.Achievement(a);
     }
 
     public void Claim(IAchievementData achievement)
