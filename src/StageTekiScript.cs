@@ -542,9 +542,9 @@ public class StageTekiScript : MonoBehaviour
         //攻撃判定の位置で演出
         if (ano >= 0)
         {
-            Vector3 angle_pos = hit_go.transform.position;
-            angle_pos.z = 0;
-            HitEnshutu(ano, angle_pos);
+            Vector3 hit_pos = hit_go.transform.position;
+            hit_pos.z = 0;
+            HitEnshutu(ano, hit_pos);
         }
 
         if (FirstHitFlg)
