@@ -600,7 +600,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 
     public void MovieRewardPlay()
     {
-        bool doFlg = true;
+        bool useAdmobFlg = true;
         DougaStartFlg = true;
         PDataMSc.DougaOK = false;
         PDataMSc.DougaClose = false;
@@ -618,7 +618,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
                 var options = new UnityEngine.Advertisements.ShowOptions { resultCallback = HandleShowResult }; ;
                 UnityEngine.Advertisements.Advertisement.Show("rewardedVideo", options);
 
-                doFlg = false;
+                useAdmobFlg = false;
             }
             else
             {
@@ -633,7 +633,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
         }
 
         //admob
-        if (doFlg)
+        if (useAdmobFlg)
         {
             Debug.Log("admob開始");
             Show(ShowCallBack);
