@@ -899,8 +899,8 @@ public class TekiScript : MonoBehaviour
 			if(HpBarFlg == true)
 			{
 				int seisuu_keta = HpKeisuu - MaxHpKeisuu;
-				double munerare = Hp * Mathf.Pow(10.0f, (float)(seisuu_keta));
-				float slider_wariai = (float)(munerare / MaxHp);
+				double scaled_hp = Hp * Mathf.Pow(10.0f, (float)(seisuu_keta));
+				float slider_wariai = (float)(scaled_hp / MaxHp);
 				HpSliderSc.SetHpSlider(slider_wariai);
 			}
 		}
