@@ -433,8 +433,7 @@ public class TekiScript : MonoBehaviour
 	/// <param name="exp"></param>
 	public void InitTeki(int no, double hp, int hp_keisuu, long exp)
 	{
-		float Random_z = no * -0.01f + 2.0f;
-		Pos_z = Random_z;
+		Pos_z = no * -0.01f + 2.0f;
 		SetMoveData();
 		MaxHp = hp;
 		MaxHpKeisuu = hp_keisuu;
@@ -527,8 +526,7 @@ public class TekiScript : MonoBehaviour
 			tmpkankaku = 0.2f;
 		}
 
-		float retkankaku = Random.Range(tmpkankaku * 0.8f, tmpkankaku * 1.2f);
-		return retkankaku;
+		return Random.Range(tmpkankaku * 0.8f, tmpkankaku * 1.2f);
 	}
 
 	/// <summary>
