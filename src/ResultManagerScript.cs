@@ -190,7 +190,7 @@ public class ResultManagerScript : MonoBehaviour {
 
 
 				//点滅する★
-				GameObject particle_object = GameObject.Instantiate(PrePointUpParticle, DialogCanvasObj.transform) as GameObject;
+				GameObject particle_object = GameObject.Instantiate(PrePointUpParticle, DialogCanvasObj.transform);
 				particle_object.transform.position = PointUpTransform.position;
 				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_CHIRIN);
 
@@ -480,7 +480,7 @@ public class ResultManagerScript : MonoBehaviour {
         {
             StoryStartNo = 1;
             StoryEndNo = 2;
-			GameObject story_object = Instantiate(PreStoryObj, DialogCanvasObj.transform) as GameObject;
+			GameObject story_object = Instantiate(PreStoryObj, DialogCanvasObj.transform);
 			story_object.GetComponent<StageStartStoryScript>().SetStoryData(StoryStartNo,StoryEndNo,this.gameObject);
             PDataMSc.GameData.TutorialSt = 2;
             ret = true;
@@ -532,7 +532,7 @@ public class ResultManagerScript : MonoBehaviour {
                 }
 
                 //テキスト表示
-				GameObject story_object = Instantiate(PreStoryObj, DialogCanvasObj.transform) as GameObject;
+				GameObject story_object = Instantiate(PreStoryObj, DialogCanvasObj.transform);
 				bool story_flg = story_object.GetComponent<StageStartStoryScript>().SetStoryData(StoryStartNo,StoryEndNo,this.gameObject);
 				if (story_flg == false) {
 					Destroy (story_object);
@@ -677,7 +677,7 @@ public class ResultManagerScript : MonoBehaviour {
 		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_PIKO_OK);
 		ButtonLock = true;	//全部使えなくなる
 
-		GameObject line_object = Instantiate(PreLineDialogObj, DialogCanvasObj.transform) as GameObject;
+		GameObject line_object = Instantiate(PreLineDialogObj, DialogCanvasObj.transform);
 		LineDialogScript sc = line_object.GetComponent<LineDialogScript>();
 		sc.SetButtonCallBack(LineDialogCallBack);
 		SingletonMonoBehaviour<GameManagerScript>.Instance.BackButtonAction = sc.CloseButtonOn;
@@ -699,7 +699,7 @@ public class ResultManagerScript : MonoBehaviour {
 		ButtonLock = true;
 		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_PIKO_OK);
 
-		GameObject how_to_object = Instantiate(PreHowToDialog, DialogCanvasObj.transform) as GameObject;
+		GameObject how_to_object = Instantiate(PreHowToDialog, DialogCanvasObj.transform);
 		AsobikataScript sc = how_to_object.GetComponent<AsobikataScript>();
         sc.SetCallBackFunc(AsobikataCallBack);
 		SingletonMonoBehaviour<GameManagerScript>.Instance.BackButtonAction = sc.CloseButtonOn;
