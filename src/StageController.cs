@@ -135,13 +135,13 @@ public class StageControllerScript : MonoBehaviour
     /// ステージ地形オブジェクトのセット
     /// </summary>
     /// <param name="go"></param>
-    public void SetStageGround(GameObject go, string grond_name)
+    public void SetStageGround(GameObject go, string ground_name)
     {
         for (int i = 0; i < StageDatas.Length; i++)
         {
             for (int no = 0; no < StageDatas[i].GroundBase.Length; no++)
             {
-                if (grond_name == StageDatas[i].GroundBase[no].name)
+                if (ground_name == StageDatas[i].GroundBase[no].name)
                 {
                     StageDatas[i].GroundObj.Add(go);
                 }
@@ -276,10 +276,10 @@ public class StageControllerScript : MonoBehaviour
     /// 次のウェーブへ移行するコルーチン
     /// </summary>
     /// <returns></returns>
-    private IEnumerator StartNextWaveCoroutine(float tct, int stageno)
+    private IEnumerator StartNextWaveCoroutine(float wait_time, int stageno)
     {
         // WAIT時間だけ待つ
-        yield return new WaitForSeconds(tct);
+        yield return new WaitForSeconds(wait_time);
 
         StartCoroutine(OldWaveNonActiveCoro());
 
