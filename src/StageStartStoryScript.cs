@@ -230,8 +230,7 @@ public class StageStartStoryScript : MonoBehaviour
         TypeMojiCt = 0;
         TypeMojiTimeCt = 0.05f;
 
-        string Inp = GTextDataSc.GetStory_Text(ViewClearNo, SetumeiNo);
-        FinishMojiNum = Inp.Length;
+        FinishMojiNum = GTextDataSc.GetStory_Text(ViewClearNo, SetumeiNo).Length;
 
         if (ViewClearNo == 1)
         {
