@@ -289,9 +289,9 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
             Debug.LogError("Err = " + e.Message);
             bErr = true;
         }
-        catch (FormatException e2)
+        catch (FormatException e)
         {
-            Debug.LogError("PlayerData FormatError: " + e2.Message);
+            Debug.LogError("PlayerData FormatError: " + e.Message);
             bErr = true;
         }
 
@@ -302,9 +302,9 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
     public void SaveData()
     {
         var packer = new ObjectPacker();
-        var punpun = packer.Pack(GameData);
+        var packed = packer.Pack(GameData);
 
-        byte[] enc = AesClass.Encrypt(punpun);
+        byte[] enc = AesClass.Encrypt(packed);
 
         // ファイルを保存する.
         string szFile = getDataFileName();
