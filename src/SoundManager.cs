@@ -365,8 +365,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     /// <param name="se_kind"></param>
     public void PlaySE(EN_SE_SYSTEM se_kind, bool douji_non_flg = false)
     {
-        int Index = (int)se_kind;
-        AudioSEPlay(Index, douji_non_flg);
+        AudioSEPlay((int)se_kind, douji_non_flg);
     }
     /// <summary>
     /// BGMをフェードアウトする
