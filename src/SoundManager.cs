@@ -375,7 +375,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     {
         DOTween.To(
             () => volume.BGM,
-            (float num) => { volume.BGM = (BGMLoopsource.volume = BGMIntrosource.volume = num); },
+            (float vol) => { volume.BGM = (BGMLoopsource.volume = BGMIntrosource.volume = vol); },
             0f, tf
         );
 
@@ -391,7 +391,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     {
         DOTween.To(
             () => volume.BGM,
-            (float num) => { volume.BGM = (BGMLoopsource.volume = BGMIntrosource.volume = num); },
+            (float vol) => { volume.BGM = (BGMLoopsource.volume = BGMIntrosource.volume = vol); },
             0.5f, tf
         );
     }
