@@ -209,7 +209,7 @@ public class PowerUpScript : MonoBehaviour
 
     public void AtkPowerUpButton()
     {        
-        int tLv = PDataMSc.GameData.LvData[0];
+        int tLv = PDataMSc.GameData.LvData[(int)EN_LV_KIND.ATK];
         decimal tUpPoint = PDataMSc.ExPlayerData.param[tLv].AtkPoint;
         
         if (tUpPoint > PDataMSc.GameData.Point
@@ -220,7 +220,7 @@ public class PowerUpScript : MonoBehaviour
         SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_POWERUP, false);
 
         PDataMSc.AddPoint(-tUpPoint);
-        PDataMSc.GameData.LvData[0]++;
+        PDataMSc.GameData.LvData[(int)EN_LV_KIND.ATK]++;
         PDataMSc.SaveData();
 
         PowerViewSc[(int)EN_LV_KIND.ATK].LevelUpStart();
@@ -233,7 +233,7 @@ public class PowerUpScript : MonoBehaviour
 
     public void FirstAtkPowerUpButton()
     {
-        int tLv = PDataMSc.GameData.LvData[1];
+        int tLv = PDataMSc.GameData.LvData[(int)EN_LV_KIND.FIRST_ATK];
         long tUpPoint = PDataMSc.ExPlayerData.param[tLv].FirstAtkPoint;
 
         if (tUpPoint > PDataMSc.GameData.Point
@@ -244,7 +244,7 @@ public class PowerUpScript : MonoBehaviour
         SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_POWERUP, false);
 
         PDataMSc.AddPoint(-tUpPoint);
-        PDataMSc.GameData.LvData[1]++;
+        PDataMSc.GameData.LvData[(int)EN_LV_KIND.FIRST_ATK]++;
         PDataMSc.SaveData();
 
         PowerViewSc[(int)EN_LV_KIND.FIRST_ATK].LevelUpStart();
@@ -256,7 +256,7 @@ public class PowerUpScript : MonoBehaviour
 
     public void RenzokuAtkPowerUpButton()
     {
-        int tLv = PDataMSc.GameData.LvData[2];
+        int tLv = PDataMSc.GameData.LvData[(int)EN_LV_KIND.RENZOKU_ATK];
         long tUpPoint = PDataMSc.ExPlayerData.param[tLv].RenzokuAtkPoint;
 
         if (tUpPoint > PDataMSc.GameData.Point
@@ -267,7 +267,7 @@ public class PowerUpScript : MonoBehaviour
         SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_POWERUP, false);
 
         PDataMSc.AddPoint(-tUpPoint);
-        PDataMSc.GameData.LvData[2]++;
+        PDataMSc.GameData.LvData[(int)EN_LV_KIND.RENZOKU_ATK]++;
         PDataMSc.SaveData();
 
         PowerViewSc[(int)EN_LV_KIND.RENZOKU_ATK].LevelUpStart();
@@ -279,7 +279,7 @@ public class PowerUpScript : MonoBehaviour
 
     public void HpPowerUpButton()
     {
-        int tLv = PDataMSc.GameData.LvData[3];
+        int tLv = PDataMSc.GameData.LvData[(int)EN_LV_KIND.HP];
         long tUpPoint = PDataMSc.ExPlayerData.param[tLv].HpNumPoint;
 
         if (tUpPoint > PDataMSc.GameData.Point
@@ -290,7 +290,7 @@ public class PowerUpScript : MonoBehaviour
         SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_POWERUP, false);
 
         PDataMSc.AddPoint(-tUpPoint);
-        PDataMSc.GameData.LvData[3]++;
+        PDataMSc.GameData.LvData[(int)EN_LV_KIND.HP]++;
         PDataMSc.SaveData();
 
         PowerViewSc[(int)EN_LV_KIND.HP].LevelUpStart();
@@ -302,7 +302,7 @@ public class PowerUpScript : MonoBehaviour
 
     public void JumpPowerUpButton()
     {
-        int tLv = PDataMSc.GameData.LvData[4];
+        int tLv = PDataMSc.GameData.LvData[(int)EN_LV_KIND.JUMP];
         long tUpPoint = PDataMSc.ExPlayerData.param[tLv].JumpNumPoint;
 
         if (tUpPoint > PDataMSc.GameData.Point
@@ -313,7 +313,7 @@ public class PowerUpScript : MonoBehaviour
         SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_POWERUP, false);
 
         PDataMSc.AddPoint(-tUpPoint);
-        PDataMSc.GameData.LvData[4]++;
+        PDataMSc.GameData.LvData[(int)EN_LV_KIND.JUMP]++;
         PDataMSc.SaveData();
 
         PowerViewSc[(int)EN_LV_KIND.JUMP].LevelUpStart();
@@ -325,7 +325,7 @@ public class PowerUpScript : MonoBehaviour
 
     public void LuckPowerUpButton()
     {
-        int tLv = PDataMSc.GameData.LvData[5];
+        int tLv = PDataMSc.GameData.LvData[(int)EN_LV_KIND.LUCK];
         long tUpPoint = PDataMSc.ExPlayerData.param[tLv].LuckPoint;
 
         if (tUpPoint > PDataMSc.GameData.Point
@@ -336,7 +336,7 @@ public class PowerUpScript : MonoBehaviour
         SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_POWERUP, false);
 
         PDataMSc.AddPoint(-tUpPoint);
-        PDataMSc.GameData.LvData[5]++;
+        PDataMSc.GameData.LvData[(int)EN_LV_KIND.LUCK]++;
         PDataMSc.SaveData();
 
         PowerViewSc[(int)EN_LV_KIND.LUCK].LevelUpStart();
