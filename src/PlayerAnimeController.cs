@@ -103,13 +103,13 @@ public class PlayerAnimeController : MonoBehaviour
         NowAnime = ani;
         if (ani == EN_PLAYER_ANIME.JUMP_FALL)
         {
-            MyAnimator.SetInteger("Status", 1);
+            MyAnimator.SetInteger("Status", (int)EN_PLAYER_ANIME.JUMP);
             MyAnimator.Play("JumpStart", 0, 0.99f);
         } else if(ani == EN_PLAYER_ANIME.JUMP_END) {
-            MyAnimator.SetInteger("Status", 3);
+            MyAnimator.SetInteger("Status", (int)EN_PLAYER_ANIME.JUMP_END);
             MyAnimator.Play("JumpEnd", 0, 0.0f);
         } else if (ani == EN_PLAYER_ANIME.TYAKUTI) {
-            MyAnimator.SetInteger("Status", 11);
+            MyAnimator.SetInteger("Status", (int)EN_PLAYER_ANIME.TYAKUTI);
             MyAnimator.Play("Tyakuti", 0, 0.0f);
         } else {
             MyAnimator.SetInteger("Status", (int)ani);
@@ -191,7 +191,7 @@ public class PlayerAnimeController : MonoBehaviour
         if (old_die || old_muteki) { return; }
         if (NowAnime == EN_PLAYER_ANIME.DIE) { return; }
         NowAnime = EN_PLAYER_ANIME.COUNTER;
-        MyAnimator.SetInteger("Status", 8);
+        MyAnimator.SetInteger("Status", (int)EN_PLAYER_ANIME.COUNTER);
         MyAnimator.Play("Counter", 0, 0.0f);
         BackAnime = EN_PLAYER_ANIME.NON;
         AtkFlg = true;
@@ -203,7 +203,7 @@ public class PlayerAnimeController : MonoBehaviour
         if (old_die || old_muteki) { return; }
         if (NowAnime == EN_PLAYER_ANIME.DIE) { return; }
         NowAnime = EN_PLAYER_ANIME.ATK;
-        MyAnimator.SetInteger("Status", 5);
+        MyAnimator.SetInteger("Status", (int)EN_PLAYER_ANIME.ATK);
         MyAnimator.Play("Atk", 0, 0.0f);
         BackAnime = EN_PLAYER_ANIME.NON;
         AtkFlg = true;
