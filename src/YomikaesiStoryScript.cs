@@ -166,25 +166,25 @@ public class YomikaesiStoryScript : MonoBehaviour {
     if ( TouchOnFlg )
     {
 SoundManager.Instance.PlaySE ( EN_SE_SYSTEM.SE_PIKO_OK );
-    bool nflg = false;
+    bool LastPageFlg = false;
     if ( SetumeiNo < 99 )
     {
 		if ( String.IsNullOrEmpty( GTextDataSc.GetStory_Text ( ViewClearNo, SetumeiNo + 1 ) ) )
 		{
         //次の文章がない時
-		nflg = true;
+		LastPageFlg = true;
 		}
       // 最後は10番
       else if ( ViewClearNo == 1 && SetumeiNo >= 10 )
       {
-        nflg = true;
+        LastPageFlg = true;
       }
     }
     else
     {
-      nflg = true;
+      LastPageFlg = true;
     }
-    if ( nflg )
+    if ( LastPageFlg )
     {
       //チュートリアルエンド
       TouchOnFlg = false;
