@@ -31,7 +31,7 @@ public class SetItemObjScript : MonoBehaviour
             GameObject go = null;
 
             // 使用するエフェクトのプール番号
-            int pool_no = 1;
+            int pool_no = (int)EN_POOL_OBJ.COIN_BRONZE;
 
             if (ItemKind == EN_DROP_ITEM_KIND.COIN_GOLD || ItemKind == EN_DROP_ITEM_KIND.COIN_SILVER)
             {
@@ -43,13 +43,13 @@ public class SetItemObjScript : MonoBehaviour
                 {
                     coin_num = RGManager.GetStageGCoinNum;
                     coin_max = 10;
-                    coin_pool_no = 3;
+                    coin_pool_no = (int)EN_POOL_OBJ.COIN_GOLD;
                 }
                 else
                 {
                     coin_num = RGManager.GetStageSCoinNum;
                     coin_max = 30;
-                    coin_pool_no = 2;
+                    coin_pool_no = (int)EN_POOL_OBJ.COIN_SILVER;
                 }
 
                 // 上限未満ならコイン用エフェクト
@@ -60,11 +60,11 @@ public class SetItemObjScript : MonoBehaviour
             }
             else if (ItemKind == EN_DROP_ITEM_KIND.HANI_UP)
             {
-                pool_no = 13;
+                pool_no = (int)EN_POOL_OBJ.HANI_ZANGEKI_ITEM;
             }
             else if (ItemKind == EN_DROP_ITEM_KIND.RENSHA_UP)
             {
-                pool_no = 12;
+                pool_no = (int)EN_POOL_OBJ.RENGEKI_ITEM;
             }
 
             go = RGManager.PlayerPoolObj[pool_no].GetInstance(this.gameObject.transform);

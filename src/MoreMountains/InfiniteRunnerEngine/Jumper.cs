@@ -273,7 +273,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
                 for( var hitNo = 0; hitNo < num_hits; hitNo++){
                     //KILLエフェクトオン(カウンターの姿を出す必要はない)
-                    GameObject kill_ef = RGManagerSc.PlayerPoolObj[11].GetInstance();
+                    GameObject kill_ef = RGManagerSc.PlayerPoolObj[(int)EN_POOL_OBJ.MIKIRI_PA].GetInstance();
                     kill_ef.transform.position = CounterGetCol[hitNo].gameObject.transform.position;
 
                     //弾だったら消す
@@ -640,7 +640,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
         private void GetItem(EN_DROP_ITEM_KIND btype,Vector3 p_pos)
         {
-            GameObject Get_ef = RGManagerSc.PlayerPoolObj[4].GetInstance();
+            GameObject Get_ef = RGManagerSc.PlayerPoolObj[(int)EN_POOL_OBJ.ITEM_GET].GetInstance();
             Get_ef.transform.position = p_pos;
         }
 
@@ -654,7 +654,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             if (collidingObject.gameObject.CompareTag("HeartTag"))
             {
                 SoundManager.Instance.PlaySE(EN_SE_SYSTEM.SE_HEAL);
-                GameObject heal = RGManagerSc.PlayerPoolObj[10].GetInstance();
+                GameObject heal = RGManagerSc.PlayerPoolObj[(int)EN_POOL_OBJ.HEAL].GetInstance();
                 if(heal == null){
                     Debug.LogError("ハート２つでとったよ");
                     return;
@@ -676,7 +676,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                     SoundManager.Instance.PlaySE(EN_SE_SYSTEM.SE_COIN,true);
 
                     //kirakira
-                    GameObject k_go = RGManagerSc.PlayerPoolObj[0].GetInstance();
+                    GameObject k_go = RGManagerSc.PlayerPoolObj[(int)EN_POOL_OBJ.COIN_GET_PA].GetInstance();
                     if(k_go != null){
                         k_go.transform.position = collidingObject.transform.position;
                     }
@@ -686,7 +686,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                     RGManagerSc.AddPoints(tmp_score);
                 }else if(ktype == EN_DROP_ITEM_KIND.HANI_UP){
                     SoundManager.Instance.PlaySE(EN_SE_SYSTEM.SE_ITEM_GET);
-                    GameObject get_ef = RGManagerSc.PlayerPoolObj[4].GetInstance();
+                    GameObject get_ef = RGManagerSc.PlayerPoolObj[(int)EN_POOL_OBJ.ITEM_GET].GetInstance();
                     if (get_ef != null){
                         get_ef.transform.position = collidingObject.transform.position;
                     }
@@ -699,7 +699,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                 else if (ktype == EN_DROP_ITEM_KIND.RENSHA_UP)
                 {
                     SoundManager.Instance.PlaySE(EN_SE_SYSTEM.SE_ITEM_GET);
-                    GameObject get_ef = RGManagerSc.PlayerPoolObj[4].GetInstance();
+                    GameObject get_ef = RGManagerSc.PlayerPoolObj[(int)EN_POOL_OBJ.ITEM_GET].GetInstance();
                     if(get_ef != null){
                         get_ef.transform.position = collidingObject.transform.position;
                     }
