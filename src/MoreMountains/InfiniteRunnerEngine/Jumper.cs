@@ -161,8 +161,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             if (Muteki_Flg)
             {
                 MutekiTime -= Time.deltaTime;
-                int tmp = (int)(MutekiTime * 10);
-                if (tmp % 2 == 0)
+                if ((int)(MutekiTime * 10) % 2 == 0)
                 {
                     SSAnimeOnOff(false);
                 }
@@ -933,11 +932,7 @@ namespace MoreMountains.InfiniteRunnerEngine
         /// <returns>攻撃判定の座標</returns>
         public Vector3 GetAtkPoint()
         {
-            Vector3 tmp = Vector3.zero;
-
-            tmp = AtkPointObj.transform.position;
-
-            return tmp;
+            return AtkPointObj.transform.position;
         }
 
         public void ChangeAnimation()
