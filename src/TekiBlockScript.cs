@@ -2,7 +2,7 @@ using UnityEngine;
 using MoreMountains.InfiniteRunnerEngine;
 public class TekiBlockScript : MonoBehaviour
 {
-    bool FirestGroundFlg;
+    bool FirstGroundFlg;
     public LayerMask MaskLayer;
 
     MovingObject MyMovingObj;
@@ -16,14 +16,14 @@ public class TekiBlockScript : MonoBehaviour
     {
         MyMovingObj = gameObject.GetComponent<MovingObject>();
 
-        FirestGroundFlg = false;
+        FirstGroundFlg = false;
 
         gameObject.SetActive(false);
     }
 
     private void OnEnable()
     {
-        FirestGroundFlg = false;
+        FirstGroundFlg = false;
     }
 
     private void OnDisable()
@@ -34,7 +34,7 @@ public class TekiBlockScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (FirestGroundFlg == false)
+        if (FirstGroundFlg == false)
         {
             bool GroundFlg = Physics2D.Linecast(
                 transform.position, //ブロック位置
@@ -44,7 +44,7 @@ public class TekiBlockScript : MonoBehaviour
             if (GroundFlg)
             {
                 MyMovingObj.enabled = true;
-                FirestGroundFlg = true;
+                FirstGroundFlg = true;
             }
         }
 

@@ -403,13 +403,13 @@ namespace MoreMountains.InfiniteRunnerEngine
         /// 現在のＲＡＮＫの情報を入れる
         /// </summary>
         /// <param name="jump_ct">ジャンプ回数</param>
-        public void SetPlayerData(int jump_ct, bool firest = true)
+        public void SetPlayerData(int jump_ct, bool first = true)
         {
             NumberOfJumpsAllowed = jump_ct;
             _numberOfJumpsLeft = NumberOfJumpsAllowed;
 
             Player_rigidbody = this.gameObject.GetComponent<Rigidbody2D>();
-            if(firest == false){
+            if(first == false){
                 Player_rigidbody.gravityScale = 0.5f;
 
                 UekaraFuruFlg = true;
