@@ -60,7 +60,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
 			transform.position = _initialPosition;
 			//We duplicate the object so it can create the illusion of instinity
-			_clone=(GameObject)GameObject.Instantiate(gameObject,new Vector3(transform.position.x+_width,transform.position.y,transform.position.z),transform.rotation);
+			_clone=GameObject.Instantiate(gameObject,new Vector3(transform.position.x+_width,transform.position.y,transform.position.z),transform.rotation);
 		
 			//Since we don't need the clone to also have a parallax script on it, we destroy that component
 			Parallax tmpParallaxScript=_clone.GetComponent<Parallax>();
