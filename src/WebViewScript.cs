@@ -25,8 +25,7 @@ public class WebViewScript : MonoBehaviour
 
         webViewObject.LoadURL("http://webgame.example/game/GW_main2.html?S_girl4");
 
-        Canvas Conv = _rectTrans.GetComponentInParent<Canvas>();
-        Camera Cam = Conv.worldCamera;
+        Camera Cam = _rectTrans.GetComponentInParent<Canvas>().worldCamera;
         Vector3[] pos = new Vector3[4];
         _rectTrans.GetWorldCorners(pos);
         Vector2 Top = RectTransformUtility.WorldToScreenPoint(Cam, pos[1]);
