@@ -10,13 +10,11 @@ public class WidthScaleScript : MonoBehaviour
         Vector3 CanScale = gameObject.transform.localScale;
         if (Height > 0.56338f)
         {
-            float offset = Height / 0.56338f + 0.01f;
-            CanScale.x = offset;
+            CanScale.x = Height / 0.56338f + 0.01f;
         }
         else if (Height < 0.56338f)
         {
-            float offset = 0.56338f / Height + 0.01f;
-            CanScale.x = offset;
+            CanScale.x = 0.56338f / Height + 0.01f;
         }
         gameObject.transform.localScale = CanScale;
     }
