@@ -5,16 +5,16 @@ public class WidthScaleScript : MonoBehaviour
 {
     private void Awake()
     {
-        float Height = (float)Screen.height / (float)Screen.width;
+        float ratio = (float)Screen.height / (float)Screen.width;
 
         Vector3 CanScale = gameObject.transform.localScale;
-        if (Height > 0.56338f)
+        if (ratio > 0.56338f)
         {
-            CanScale.x = Height / 0.56338f + 0.01f;
+            CanScale.x = ratio / 0.56338f + 0.01f;
         }
-        else if (Height < 0.56338f)
+        else if (ratio < 0.56338f)
         {
-            CanScale.x = 0.56338f / Height + 0.01f;
+            CanScale.x = 0.56338f / ratio + 0.01f;
         }
         gameObject.transform.localScale = CanScale;
     }
