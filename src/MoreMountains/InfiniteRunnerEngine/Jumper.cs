@@ -568,11 +568,9 @@ namespace MoreMountains.InfiniteRunnerEngine
 
             Teki_hantei = teki_go.GetComponent<TekiHitBaiScript>();
             if(Teki_hantei.MyBaseTekiScript != null){
-                TekiScript ato_hokan = Teki_hantei.MyBaseTekiScript.MyTekiSc;
-                ato_hokan.AtariTama(RGManagerSc.PlayerData.Atk, RGManagerSc.PlayerData.AtkKeisuu, atkno, teki_go, 0.05f);
+                Teki_hantei.MyBaseTekiScript.MyTekiSc.AtariTama(RGManagerSc.PlayerData.Atk, RGManagerSc.PlayerData.AtkKeisuu, atkno, teki_go, 0.05f);
             }else if (Teki_hantei.MyStageTekiScript != null){
-                StageTekiScript ato_hokan = Teki_hantei.MyStageTekiScript;
-                ato_hokan.AtariTama(RGManagerSc.PlayerData.Atk, RGManagerSc.PlayerData.AtkKeisuu, atkno, teki_go, 0.05f);
+                Teki_hantei.MyStageTekiScript.AtariTama(RGManagerSc.PlayerData.Atk, RGManagerSc.PlayerData.AtkKeisuu, atkno, teki_go, 0.05f);
             }
         }
 
