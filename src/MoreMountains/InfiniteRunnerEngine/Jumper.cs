@@ -311,13 +311,13 @@ namespace MoreMountains.InfiniteRunnerEngine
             {
                 if (_rigidbodyInterface.Velocity.y > 0)
                 {
-                    float tmp = _rigidbodyInterface.Velocity.y - JumpReleaseSpeed * Time.deltaTime;
+                    float slowed_velocity_y = _rigidbodyInterface.Velocity.y - JumpReleaseSpeed * Time.deltaTime;
 
-                    if (tmp < 0)
+                    if (slowed_velocity_y < 0)
                     {
-                        tmp = 0;
+                        slowed_velocity_y = 0;
                     }
-                    Vector3 jump_and_release_force = Vector3.up * tmp;
+                    Vector3 jump_and_release_force = Vector3.up * slowed_velocity_y;
 
                     TempVector3.x = _rigidbodyInterface.Velocity.x;
                     TempVector3.y = jump_and_release_force.y;
