@@ -637,7 +637,7 @@ public class StageTekiScript : MonoBehaviour
         if (atkno == 0)
         {
             //poolは前後ろ交互に出てくるように設定されている
-            obj = RunGameMSc.PlayerPoolObj[5].GetInstance();
+            obj = RunGameMSc.PlayerPoolObj[(int)EN_POOL_OBJ.HIT_PA].GetInstance();
             if (obj != null)
             {
                 obj.transform.position = pos;
@@ -645,7 +645,7 @@ public class StageTekiScript : MonoBehaviour
         }
         else
         {
-            obj = RunGameMSc.PlayerPoolObj[6].GetInstance();
+            obj = RunGameMSc.PlayerPoolObj[(int)EN_POOL_OBJ.HIT2_PA].GetInstance();
             if (obj != null)
             {
                 obj.transform.position = pos;
@@ -746,7 +746,7 @@ public class StageTekiScript : MonoBehaviour
         //カウント変更
         RunGameMSc.AddPoints((ulong)Exp);
 
-        GameObject obj = RunGameMSc.PlayerPoolObj[8].GetInstance();
+        GameObject obj = RunGameMSc.PlayerPoolObj[(int)EN_POOL_OBJ.TEKI_DIE].GetInstance();
         if (obj != null)
         {
             obj.transform.position = gameObject.transform.position;

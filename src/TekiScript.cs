@@ -957,7 +957,7 @@ public class TekiScript : MonoBehaviour
 
 		if(atkno == 0)
 		{
-			tmp_go = RunGameMSc.PlayerPoolObj[5].GetInstance();
+			tmp_go = RunGameMSc.PlayerPoolObj[(int)EN_POOL_OBJ.HIT_PA].GetInstance();
 			if(tmp_go != null)
 			{
 				tmp_go.transform.position = pos;
@@ -965,7 +965,7 @@ public class TekiScript : MonoBehaviour
 		}
 		else
 		{
-			tmp_go = RunGameMSc.PlayerPoolObj[6].GetInstance();
+			tmp_go = RunGameMSc.PlayerPoolObj[(int)EN_POOL_OBJ.HIT2_PA].GetInstance();
 			if(tmp_go != null)
 			{
 				tmp_go.transform.position = pos;
@@ -1084,11 +1084,11 @@ public class TekiScript : MonoBehaviour
 		//死んだ演出を出すやで。
 		if(TekiType == EN_TEKI_TYPE.BOSS || TekiType == EN_TEKI_TYPE.TYUUBOSS)
 		{
-			DieEnshutuObj = RunGameMSc.PlayerPoolObj[9].GetInstance();
+			DieEnshutuObj = RunGameMSc.PlayerPoolObj[(int)EN_POOL_OBJ.BOSS_DIE].GetInstance();
 		}
 		else
 		{
-			DieEnshutuObj = RunGameMSc.PlayerPoolObj[8].GetInstance();
+			DieEnshutuObj = RunGameMSc.PlayerPoolObj[(int)EN_POOL_OBJ.TEKI_DIE].GetInstance();
 		}
 		DieEnshutuObj.transform.position = gameObject.transform.position;
 		DieEnshutuObj.transform.parent = gameObject.transform;
