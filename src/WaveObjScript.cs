@@ -310,10 +310,10 @@ public class WaveObjScript : MonoBehaviour
         };
 
         //どっちにもよらない
-        float[] UpDown5_XPos = new float[] { 7, 5.5f, 4f, 2.5f, 1f };
-        float[] DownUp5_XPos = new float[] { -7, -5.5f, -4f, -2.5f, -1f };
+        float[] UpDown5_YPos = new float[] { 7, 5.5f, 4f, 2.5f, 1f };
+        float[] DownUp5_YPos = new float[] { -7, -5.5f, -4f, -2.5f, -1f };
 
-        float[] NanameCross_XPos = new float[] { -5f, -4f, -3f, 3f, 4f, 5f };
+        float[] NanameCross_YPos = new float[] { -5f, -4f, -3f, 3f, 4f, 5f };
 
         bool KoteiPos = true;
 
@@ -404,11 +404,11 @@ public class WaveObjScript : MonoBehaviour
 
             else if (shutu_data.StageTekiShutugenP == EN_STEKI_SHUTU_PATARN.UP_DOWN_5_NANAMEMOVE)
             {
-                ty = UpDown5_XPos[j] + TekiYPosTyousei;
+                ty = UpDown5_YPos[j] + TekiYPosTyousei;
             }
             else if (shutu_data.StageTekiShutugenP == EN_STEKI_SHUTU_PATARN.DOWN_UP_5_NANAMEMOVE)
             {
-                ty = DownUp5_XPos[j] + TekiYPosTyousei;
+                ty = DownUp5_YPos[j] + TekiYPosTyousei;
             }
             else if(shutu_data.StageTekiShutugenP == EN_STEKI_SHUTU_PATARN.NANAME_6_CROSS)
             {
@@ -420,7 +420,7 @@ public class WaveObjScript : MonoBehaviour
                 {
                     t_move_vec = Vector3.down * 1.2f;
                 }
-                ty = NanameCross_XPos[j];
+                ty = NanameCross_YPos[j];
 
             }
 
