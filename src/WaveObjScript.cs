@@ -156,13 +156,13 @@ public class WaveObjScript : MonoBehaviour
     private void CreateStageTeki()
     {
         //敵の種類から、発生させる敵を決める
-        int rnd = UnityEngine.Random.Range(0, NowStageDataC.StageTekiKind.Length);
-        StageTekiDataSt stedata = StageCtlSc.StageTekiData[(int)NowStageDataC.StageTekiKind[rnd]];
+        int kind_idx = UnityEngine.Random.Range(0, NowStageDataC.StageTekiKind.Length);
+        StageTekiDataSt stedata = StageCtlSc.StageTekiData[(int)NowStageDataC.StageTekiKind[kind_idx]];
 
 
         //敵の発生から、発生場所を決める
-        int rnd2 = UnityEngine.Random.Range(0, stedata.ShutuKind.Length);
-        STekiShutuSt shutu_data = StageCtlSc.StageShutuDatas[(int)stedata.ShutuKind[rnd2]];
+        int shutu_idx = UnityEngine.Random.Range(0, stedata.ShutuKind.Length);
+        STekiShutuSt shutu_data = StageCtlSc.StageShutuDatas[(int)stedata.ShutuKind[shutu_idx]];
 
         //敵の発生場所
         switch (shutu_data.StageTekiShutugenP)
@@ -639,18 +639,18 @@ public class WaveObjScript : MonoBehaviour
     public bool ReqTekiPos(ref float fx, ref float fy)
     {
         bool ret_b = false;
-        float fWk = 10f;
+        float min_x = 10f;
 
         for (int i = 0; i < TekiCt; i++)
         {
             //生きている敵を調査
             if (TekiSc[i].Teki_Status < EN_TEKI_STATUS.WAIT)
             {
-                if(TekiSc[i].gameObject.transform.position.x < fWk)
+                if(TekiSc[i].gameObject.transform.position.x < min_x)
                 {
                     fx = TekiSc[i].gameObject.transform.position.x;
                     fy = TekiSc[i].gameObject.transform.position.y;
-                    fWk = fx;
+                    min_x = fx;
                     ret_b = true;
                 }
             }
