@@ -732,9 +732,9 @@ public class RunGameManagerScript : MonoBehaviour
     
     public void WarrningStart()
     {
-        int Hbossnot = SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.GameData.StageWaveClearNo[StageNo];
+        int clear_wave_no = SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.GameData.StageWaveClearNo[StageNo];
 
-        if (PDataMSc.GameData.StageClearNo <= StageNo && PDataMSc.GameData.StageClearNo != 99 && Hbossnot <= StageCtlSc.WaveNo)
+        if (PDataMSc.GameData.StageClearNo <= StageNo && PDataMSc.GameData.StageClearNo != 99 && clear_wave_no <= StageCtlSc.WaveNo)
         {
 
             SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM(EN_BGM_KIND.BGM_BOSS);
@@ -766,16 +766,16 @@ public class RunGameManagerScript : MonoBehaviour
 		
 
         {
-			Vector3 vec = new Vector3(-20, 0, 0);
+			Vector3 offscreen_pos = new Vector3(-20, 0, 0);
 
-			GameObject up;
+			GameObject pooled;
 
 			for (int ii = 0; ii < 30; ii++)
 				{
-					up = PlayerPoolObj[0].GetInstance();
-					if(up != null)
+					pooled = PlayerPoolObj[0].GetInstance();
+					if(pooled != null)
 					{
-						up.transform.position = vec;
+						pooled.transform.position = offscreen_pos;
 					}
 				}
 
@@ -783,21 +783,21 @@ public class RunGameManagerScript : MonoBehaviour
 			for (int ii = 0; ii < 30; ii++)
 			{
 
-				up = PlayerPoolObj[5].GetInstance();
-				if (up != null)
+				pooled = PlayerPoolObj[5].GetInstance();
+				if (pooled != null)
 				{
-					up.transform.position = vec;
+					pooled.transform.position = offscreen_pos;
 				}
-				 up = PlayerPoolObj[6].GetInstance();
+				 pooled = PlayerPoolObj[6].GetInstance();
 
-				if (up != null)
+				if (pooled != null)
 				{
-					up.transform.position = vec;
+					pooled.transform.position = offscreen_pos;
 				}
-				up = PlayerPoolObj[7].GetInstance();
-				if (up != null)
+				pooled = PlayerPoolObj[7].GetInstance();
+				if (pooled != null)
 				{
-					up.transform.position = vec;
+					pooled.transform.position = offscreen_pos;
 				}
 
 
@@ -805,71 +805,71 @@ public class RunGameManagerScript : MonoBehaviour
 
 			for (int ii = 0; ii < 50; ii++)
 			{
-				up = PlayerPoolObj[1].GetInstance();
-				if (up != null)
+				pooled = PlayerPoolObj[1].GetInstance();
+				if (pooled != null)
 				{
-					up.transform.position = vec;
+					pooled.transform.position = offscreen_pos;
 				}
 			}
 
 			for (int ii = 0; ii < 15; ii++)
 			{
-				up = PlayerPoolObj[2].GetInstance();
-				if (up != null)
+				pooled = PlayerPoolObj[2].GetInstance();
+				if (pooled != null)
 				{
-					up.transform.position = vec;
+					pooled.transform.position = offscreen_pos;
 				}
 			}
 			for (int ii = 0; ii < 5; ii++)
 			{
-				up = PlayerPoolObj[3].GetInstance();
-				if (up != null)
+				pooled = PlayerPoolObj[3].GetInstance();
+				if (pooled != null)
 				{
-					up.transform.position = vec;
+					pooled.transform.position = offscreen_pos;
 				}
 			}
 
 			for (int ii = 0; ii < 10; ii++)
 			{
-				up = PlayerPoolObj[11].GetInstance();
-				if (up != null)
+				pooled = PlayerPoolObj[11].GetInstance();
+				if (pooled != null)
 				{
-					up.transform.position = vec;
+					pooled.transform.position = offscreen_pos;
 				}
-				up = PlayerPoolObj[8].GetInstance();
-				if (up != null)
+				pooled = PlayerPoolObj[8].GetInstance();
+				if (pooled != null)
 				{
-					up.transform.position = vec;
+					pooled.transform.position = offscreen_pos;
 				}
 			}
 			for (int ii = 0; ii < 2; ii++)
 			{
-				up = PlayerPoolObj[4].GetInstance();
-				if (up != null)
+				pooled = PlayerPoolObj[4].GetInstance();
+				if (pooled != null)
 				{
-					up.transform.position = vec;
+					pooled.transform.position = offscreen_pos;
 				}
-				up = PlayerPoolObj[12].GetInstance();
-				if (up != null)
+				pooled = PlayerPoolObj[12].GetInstance();
+				if (pooled != null)
 				{
-					up.transform.position = vec;
+					pooled.transform.position = offscreen_pos;
 				}
-				up = PlayerPoolObj[13].GetInstance();
-				if (up != null)
+				pooled = PlayerPoolObj[13].GetInstance();
+				if (pooled != null)
 				{
-					up.transform.position = vec;
+					pooled.transform.position = offscreen_pos;
 				}
-				up = PlayerPoolObj[9].GetInstance();
-				if (up != null)
+				pooled = PlayerPoolObj[9].GetInstance();
+				if (pooled != null)
 				{
-					up.transform.position = vec;
+					pooled.transform.position = offscreen_pos;
 				}
 			}
 			
-			up = PlayerPoolObj[10].GetInstance();
-			if (up != null)
+			pooled = PlayerPoolObj[10].GetInstance();
+			if (pooled != null)
 			{
-				up.transform.position = vec;
+				pooled.transform.position = offscreen_pos;
 			}
 			
 		}
@@ -928,22 +928,22 @@ public class RunGameManagerScript : MonoBehaviour
 
     public void Seikika(ref double num, ref int kei)
     {
-        double munber = num;
+        double number = num;
         int ji = 0;
-        if (munber >= 10)
+        if (number >= 10)
         {
-            while (munber >= 10)
+            while (number >= 10)
             {
-                munber /= 10;
+                number /= 10;
                 ji += 1;
             }
         }
-        else if (0 < munber && munber < 1 && kei > 0)
+        else if (0 < number && number < 1 && kei > 0)
         {
-            munber *= 10;
+            number *= 10;
             --ji;
         }
-        num = munber;
+        num = number;
         kei += ji;
     }
 
@@ -1052,27 +1052,27 @@ public class RunGameManagerScript : MonoBehaviour
 
     protected virtual void InstantiateCharacters(bool first_flg)
     {
-        Jumper lower = Instantiate(PlayableCharacters) as Jumper;
+        Jumper chara = Instantiate(PlayableCharacters) as Jumper;
         if (first_flg)
         {
-            lower.transform.position = new Vector2(StartingPosition.transform.position.x, StartingPosition.transform.position.y);
+            chara.transform.position = new Vector2(StartingPosition.transform.position.x, StartingPosition.transform.position.y);
         }
         else
         {
             if (StageCtlSc.ZoomOutFlg)
             {
-                lower.transform.position = new Vector2(0, 6.3f);
+                chara.transform.position = new Vector2(0, 6.3f);
             }
             else
             {
-                lower.transform.position = new Vector2(0, 5.0f);
+                chara.transform.position = new Vector2(0, 5.0f);
             }
         }
 
         Vector3 newdeath = new Vector3(-7, 0, 0);
-        lower.SetInitialPosition(newdeath);
-        lower.SetPlayerData(PlayerData.JumpCt, first_flg);
-        CurrentPlayableCharacters = lower;
+        chara.SetInitialPosition(newdeath);
+        chara.SetPlayerData(PlayerData.JumpCt, first_flg);
+        CurrentPlayableCharacters = chara;
         CurrentPlayableCharacters.ChangeStage(first_flg == false);
 
     }
