@@ -153,13 +153,13 @@ public class RunGameManagerScript : MonoBehaviour
         if (next_no >= 96)
             next_no = 95;
 		
-		StageNo = (int)(next_no / 3) * 3;
+		StageNo = (next_no / 3) * 3;
 
 		AreaNaiStageNo = 0;
 
         string obj_str = "AreaData/" + AreaObjNames[next_no / 3];
 		AreaObjct = Resources.Load(obj_str) as GameObject;
-        GameObject iko = (GameObject)Instantiate(AreaObjct);
+        GameObject iko = Instantiate(AreaObjct);
         iko.transform.localPosition = Vector3.zero;
         StageCtlSc = iko.GetComponent<StageControllerScript>();
 
@@ -889,7 +889,7 @@ public class RunGameManagerScript : MonoBehaviour
     void CreateStory(int story_no)
     {
 
-        GameObject iko = (GameObject)Instantiate(PreStoryObj, DialogCanvasObj.transform);
+        GameObject iko = Instantiate(PreStoryObj, DialogCanvasObj.transform);
         StageStartStoryScript SStorySc = iko.GetComponent<StageStartStoryScript>();
         bool create_flg = SStorySc.SetStoryData(story_no, story_no, this.gameObject, true);
         SingletonMonoBehaviour<GameManagerScript>.Instance.BackButtonAction = SStorySc.SkipButtonOn;
@@ -1029,7 +1029,7 @@ public class RunGameManagerScript : MonoBehaviour
             SetStatus(EN_GAME_STATUS.PAUSE);
             if (pause_view)
             {
-                GameObject iko = (GameObject)Instantiate(PrePauseObj, DialogCanvasObj.transform);
+                GameObject iko = Instantiate(PrePauseObj, DialogCanvasObj.transform);
                 PauseDialogScript pausesc = iko.GetComponent<PauseDialogScript>();
                 SingletonMonoBehaviour<GameManagerScript>.Instance.BackButtonAction = pausesc.TapEvent;
 
@@ -1052,7 +1052,7 @@ public class RunGameManagerScript : MonoBehaviour
 
     protected virtual void InstantiateCharacters(bool first_flg)
     {
-        Jumper chara = Instantiate(PlayableCharacters) as Jumper;
+        Jumper chara = Instantiate(PlayableCharacters);
         if (first_flg)
         {
             chara.transform.position = new Vector2(StartingPosition.transform.position.x, StartingPosition.transform.position.y);
