@@ -482,8 +482,7 @@ public class RunGameManagerScript : MonoBehaviour
 
     float ReqGunNextCt()
     {
-        float cv = 1.5f;
-        return cv;
+        return 1.5f;
     }
 
 	
@@ -1069,8 +1068,7 @@ public class RunGameManagerScript : MonoBehaviour
             }
         }
 
-        Vector3 newdeath = new Vector3(-7, 0, 0);
-        chara.SetInitialPosition(newdeath);
+        chara.SetInitialPosition(new Vector3(-7, 0, 0));
         chara.SetPlayerData(PlayerData.JumpCt, first_flg);
         CurrentPlayableCharacters = chara;
         CurrentPlayableCharacters.ChangeStage(first_flg == false);
@@ -1190,8 +1188,7 @@ public class RunGameManagerScript : MonoBehaviour
     private void ReStartPosMove()
     {
         CurrentPlayableCharacters.transform.position = new Vector2(-7, 5);
-        Vector3 newdeath = new Vector3(-7, 0, 0);
-        CurrentPlayableCharacters.SetInitialPosition(newdeath);
+        CurrentPlayableCharacters.SetInitialPosition(new Vector3(-7, 0, 0));
         CurrentPlayableCharacters.SetPlayerData(PlayerData.JumpCt, false);
         CurrentPlayableCharacters.ChangeStage(true);
 
