@@ -747,20 +747,20 @@ public class RunGameManagerScript : MonoBehaviour
     void SetPoolData()
     {
         PlayerPoolObj = new PoolScript[PrePoolObj.Length];
-        PlayerPoolObj[0] = PoolScript.GetObjectPool(PrePoolObj[0], 60, 30, 5);
-        PlayerPoolObj[1] = PoolScript.GetObjectPool(PrePoolObj[1], 200, 50, 5);
-        PlayerPoolObj[2] = PoolScript.GetObjectPool(PrePoolObj[2], 60, 15, 5);
-        PlayerPoolObj[3] = PoolScript.GetObjectPool(PrePoolObj[3], 20, 5, 5);
-        PlayerPoolObj[4] = PoolScript.GetObjectPool(PrePoolObj[4], 5, 2, 5);
-        PlayerPoolObj[5] = PoolScript.GetObjectPool(PrePoolObj[5], 50,30 , 5);
-        PlayerPoolObj[6] = PoolScript.GetObjectPool(PrePoolObj[6], 50, 30, 5);
-		PlayerPoolObj[7] = PoolScript.GetObjectPool(PrePoolObj[7], 50, 30, 5);
-		PlayerPoolObj[8] = PoolScript.GetObjectPool(PrePoolObj[8], 15, 10, 5);
-		PlayerPoolObj[9] = PoolScript.GetObjectPool(PrePoolObj[9], 4, 2, 5);
-		PlayerPoolObj[10] = PoolScript.GetObjectPool(PrePoolObj[10], 1, 1, 5);
-		PlayerPoolObj[11] = PoolScript.GetObjectPool(PrePoolObj[11], 15, 10, 5);
-		PlayerPoolObj[12] = PoolScript.GetObjectPool(PrePoolObj[12], 5, 2, 5);
-		PlayerPoolObj[13] = PoolScript.GetObjectPool(PrePoolObj[13], 5, 2, 5);
+        PlayerPoolObj[(int)EN_POOL_OBJ.COIN_GET_PA] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.COIN_GET_PA], 60, 30, 5);
+        PlayerPoolObj[(int)EN_POOL_OBJ.COIN_BRONZE] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.COIN_BRONZE], 200, 50, 5);
+        PlayerPoolObj[(int)EN_POOL_OBJ.COIN_SILVER] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.COIN_SILVER], 60, 15, 5);
+        PlayerPoolObj[(int)EN_POOL_OBJ.COIN_GOLD] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.COIN_GOLD], 20, 5, 5);
+        PlayerPoolObj[(int)EN_POOL_OBJ.ITEM_GET] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.ITEM_GET], 5, 2, 5);
+        PlayerPoolObj[(int)EN_POOL_OBJ.HIT_PA] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.HIT_PA], 50,30 , 5);
+        PlayerPoolObj[(int)EN_POOL_OBJ.HIT2_PA] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.HIT2_PA], 50, 30, 5);
+		PlayerPoolObj[(int)EN_POOL_OBJ.HIT3_PA] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.HIT3_PA], 50, 30, 5);
+		PlayerPoolObj[(int)EN_POOL_OBJ.TEKI_DIE] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.TEKI_DIE], 15, 10, 5);
+		PlayerPoolObj[(int)EN_POOL_OBJ.BOSS_DIE] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.BOSS_DIE], 4, 2, 5);
+		PlayerPoolObj[(int)EN_POOL_OBJ.HEAL] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.HEAL], 1, 1, 5);
+		PlayerPoolObj[(int)EN_POOL_OBJ.MIKIRI_PA] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.MIKIRI_PA], 15, 10, 5);
+		PlayerPoolObj[(int)EN_POOL_OBJ.RENGEKI_ITEM] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.RENGEKI_ITEM], 5, 2, 5);
+		PlayerPoolObj[(int)EN_POOL_OBJ.HANI_ZANGEKI_ITEM] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.HANI_ZANGEKI_ITEM], 5, 2, 5);
 
 		
 
@@ -771,7 +771,7 @@ public class RunGameManagerScript : MonoBehaviour
 
 			for (int ii = 0; ii < 30; ii++)
 				{
-					pooled = PlayerPoolObj[0].GetInstance();
+					pooled = PlayerPoolObj[(int)EN_POOL_OBJ.COIN_GET_PA].GetInstance();
 					if(pooled != null)
 					{
 						pooled.transform.position = offscreen_pos;
@@ -782,18 +782,18 @@ public class RunGameManagerScript : MonoBehaviour
 			for (int ii = 0; ii < 30; ii++)
 			{
 
-				pooled = PlayerPoolObj[5].GetInstance();
+				pooled = PlayerPoolObj[(int)EN_POOL_OBJ.HIT_PA].GetInstance();
 				if (pooled != null)
 				{
 					pooled.transform.position = offscreen_pos;
 				}
-				 pooled = PlayerPoolObj[6].GetInstance();
+				 pooled = PlayerPoolObj[(int)EN_POOL_OBJ.HIT2_PA].GetInstance();
 
 				if (pooled != null)
 				{
 					pooled.transform.position = offscreen_pos;
 				}
-				pooled = PlayerPoolObj[7].GetInstance();
+				pooled = PlayerPoolObj[(int)EN_POOL_OBJ.HIT3_PA].GetInstance();
 				if (pooled != null)
 				{
 					pooled.transform.position = offscreen_pos;
@@ -804,7 +804,7 @@ public class RunGameManagerScript : MonoBehaviour
 
 			for (int ii = 0; ii < 50; ii++)
 			{
-				pooled = PlayerPoolObj[1].GetInstance();
+				pooled = PlayerPoolObj[(int)EN_POOL_OBJ.COIN_BRONZE].GetInstance();
 				if (pooled != null)
 				{
 					pooled.transform.position = offscreen_pos;
@@ -813,7 +813,7 @@ public class RunGameManagerScript : MonoBehaviour
 
 			for (int ii = 0; ii < 15; ii++)
 			{
-				pooled = PlayerPoolObj[2].GetInstance();
+				pooled = PlayerPoolObj[(int)EN_POOL_OBJ.COIN_SILVER].GetInstance();
 				if (pooled != null)
 				{
 					pooled.transform.position = offscreen_pos;
@@ -821,7 +821,7 @@ public class RunGameManagerScript : MonoBehaviour
 			}
 			for (int ii = 0; ii < 5; ii++)
 			{
-				pooled = PlayerPoolObj[3].GetInstance();
+				pooled = PlayerPoolObj[(int)EN_POOL_OBJ.COIN_GOLD].GetInstance();
 				if (pooled != null)
 				{
 					pooled.transform.position = offscreen_pos;
@@ -830,12 +830,12 @@ public class RunGameManagerScript : MonoBehaviour
 
 			for (int ii = 0; ii < 10; ii++)
 			{
-				pooled = PlayerPoolObj[11].GetInstance();
+				pooled = PlayerPoolObj[(int)EN_POOL_OBJ.MIKIRI_PA].GetInstance();
 				if (pooled != null)
 				{
 					pooled.transform.position = offscreen_pos;
 				}
-				pooled = PlayerPoolObj[8].GetInstance();
+				pooled = PlayerPoolObj[(int)EN_POOL_OBJ.TEKI_DIE].GetInstance();
 				if (pooled != null)
 				{
 					pooled.transform.position = offscreen_pos;
@@ -843,29 +843,29 @@ public class RunGameManagerScript : MonoBehaviour
 			}
 			for (int ii = 0; ii < 2; ii++)
 			{
-				pooled = PlayerPoolObj[4].GetInstance();
+				pooled = PlayerPoolObj[(int)EN_POOL_OBJ.ITEM_GET].GetInstance();
 				if (pooled != null)
 				{
 					pooled.transform.position = offscreen_pos;
 				}
-				pooled = PlayerPoolObj[12].GetInstance();
+				pooled = PlayerPoolObj[(int)EN_POOL_OBJ.RENGEKI_ITEM].GetInstance();
 				if (pooled != null)
 				{
 					pooled.transform.position = offscreen_pos;
 				}
-				pooled = PlayerPoolObj[13].GetInstance();
+				pooled = PlayerPoolObj[(int)EN_POOL_OBJ.HANI_ZANGEKI_ITEM].GetInstance();
 				if (pooled != null)
 				{
 					pooled.transform.position = offscreen_pos;
 				}
-				pooled = PlayerPoolObj[9].GetInstance();
+				pooled = PlayerPoolObj[(int)EN_POOL_OBJ.BOSS_DIE].GetInstance();
 				if (pooled != null)
 				{
 					pooled.transform.position = offscreen_pos;
 				}
 			}
 			
-			pooled = PlayerPoolObj[10].GetInstance();
+			pooled = PlayerPoolObj[(int)EN_POOL_OBJ.HEAL].GetInstance();
 			if (pooled != null)
 			{
 				pooled.transform.position = offscreen_pos;
